@@ -77,7 +77,7 @@ public class CarController: MonoBehaviour, ICleanup
 					pauseCarMove.gameObject.active=false;
 				if(collider != null)
 					collider.isTrigger = true;
-				if(job != null && job.state != Job.States.Rejected) {
+				if(job != null && job.state != JobState.Rejected) {
 					// A funeral arrival takes over the stop; otherwise the visitor NPC gets out
 					// instead.
 					if(job.FuneralArrival(spawnLocation)){
@@ -124,7 +124,7 @@ public class CarController: MonoBehaviour, ICleanup
 	/// car is removed.
 	/// </summary>
 	public void Cleanup() {
-		if(job != null && job.state != Job.States.Rejected) {
+		if(job != null && job.state != JobState.Rejected) {
 			FuneralScheduler.ScheduleFuneral(job);
 		}
 		if(bossFuneral) {

@@ -68,7 +68,7 @@ public class Screenshot : MonoBehaviour
 
         // Find filename
         string path = "";
-        string title = (Localization.Language == Language.French) ? "Pas de Repos pour Jojo" : "Graveyard Shift";
+        string title = (Localization.Language == Languages.French) ? "Pas de Repos pour Jojo" : "Graveyard Shift";
         int counter = 0;
         // An empty path forces the first pass; the counter then climbs until a free name is found,
         // e.g. "Graveyard Shift 0.png", then "Graveyard Shift 1.png".

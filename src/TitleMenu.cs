@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using System.IO;
-using UnityEngine.SocialPlatforms;
 
 [AddComponentMenu("Scripts/TitleMenu")]
 public class TitleMenu : MonoBehaviour {
@@ -69,7 +68,7 @@ public class TitleMenu : MonoBehaviour {
 	/// default, so later code always finds all of Mute, Music, Volume, Fullscreen and Resolution.
 	/// </summary>
 	void Awake() {
-		invalidChars = Path.GetInvalidFileNameChars();
+		invalidChars = System.IO.Path.GetInvalidFileNameChars();
 		/******************** Init Audio ***************************/
 		bool muteAudio = false;
 		bool muteMusic = true;

@@ -221,6 +221,10 @@ public class Tools : MonoBehaviour, ICursorOccluding, IMouseMover {
     
     public void Failed() {
     }
+
+    public bool OccludesPosition(Vector2 v) {
+        return false;
+    }
     
     public void SwitchTool(int toolIndex, int subtoolIndex) {
         SwitchTool(toolIndex, subtoolIndex, false);

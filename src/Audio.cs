@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class Audio {
+	public static void PlayClipAtPoint(AudioClip clip, Vector3 position) {
+	}
+}

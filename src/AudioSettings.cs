@@ -1,0 +1,3 @@
+public static class AudioSettings {
+	public static bool musicEnabled = true;
+}

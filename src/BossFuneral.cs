@@ -1,0 +1,5 @@
+public class BossFuneral : Funeral {
+	public static Funeral DoFuneral(CarController car, BossJob job) {
+		return null;
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BossStructure : MonoBehaviour {
+	public Vector3 viewingLocation;
+
+	public void SetInstantly(bool nice) {
+	}
+
+	public void SetNiceWithParticles() {
+	}
+}

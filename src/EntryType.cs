@@ -1,0 +1,11 @@
+public enum EntryType {
+	NoGrave,
+	NotExpensiveEnough,
+	CantReach,
+	MagicItem,
+	LikeSatisfied,
+	DislikeUnsatisfied,
+	Zombies,
+	NiceThing,
+	But
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GUIAnimation : MonoBehaviour {
+	public void Play() {
+	}
+
+	public void Stop() {
+	}
+}

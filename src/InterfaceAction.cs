@@ -1,0 +1,7 @@
+public enum InterfaceAction {
+	MENUOPEN,
+	MENUCLOSE,
+	MOVEMENT,
+	SHOWGAMEGUI,
+	TOOLS
+}

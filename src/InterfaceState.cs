@@ -1,0 +1,6 @@
+public enum InterfaceState {
+	PLAYING,
+	MENU,
+	ANIMATING,
+	TUTORIAL
+}

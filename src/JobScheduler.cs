@@ -1,0 +1,4 @@
+public static class JobScheduler {
+	public static bool roadInUse;
+	public static bool bossRoadInUse;
+}

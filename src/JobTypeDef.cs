@@ -1,0 +1,5 @@
+[System.Serializable]
+public class JobTypeDef {
+	public int lowerPrice;
+	public int upperPrice;
+}

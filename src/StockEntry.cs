@@ -1,0 +1,4 @@
+public class StockEntry {
+	public int owned;
+	public int available;
+}

@@ -1,0 +1,7 @@
+public static class SubbedAudioManager {
+	public static void Play(SubbedAudioClip clip) {
+	}
+
+	public static void PrematureStop() {
+	}
+}

@@ -1,0 +1,22 @@
+// Stand-in for Unity's Bounds: an axis-aligned box as a plain value type.
+namespace UnityEngine {
+	public struct Bounds {
+		public Vector3 center { get; set; }
+		public Vector3 extents { get; set; }
+
+		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
+
+		public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
+		public Vector3 min => center - extents;
+		public Vector3 max => center + extents;
+
+		public bool Contains(Vector3 p) {
+			Vector3 lo = min, hi = max;
+			return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
+		}
+
+		public void Encapsulate(Vector3 p) { SetMinMax(Vector3.Min(min, p), Vector3.Max(max, p)); }
+		public void Encapsulate(Bounds b) { Encapsulate(b.min); Encapsulate(b.max); }
+		void SetMinMax(Vector3 lo, Vector3 hi) { extents = (hi - lo) * 0.5f; center = lo + extents; }
+	}
+}
