@@ -17,7 +17,12 @@ public static class Scenes {
 	public static bool Build(string level) {
 		switch (level) {
 			case "Loader":
-				Loader();
+				LoaderScene.Build();
+				return true;
+			case "OpeningCutscene":
+				return CutsceneScene.Build();
+			case "Main Scene":
+				MainScene.Build();
 				return true;
 			default:
 				return false;
@@ -42,49 +47,9 @@ public static class Scenes {
 		return skin;
 	}
 
-	static GUIText Text(string name, string text) {
+	public static GUIText Text(string name, string text) {
 		GUIText t = Add<GUIText>(name);
 		t.text = text;
 		return t;
-	}
-
-	static void Loader() {
-		Add<Camera>("Main Camera").tag = "MainCamera";
-		Localization localization = Add<Localization>("Localization");
-		localization.translations = new TextAsset[0];
-		Add<OptionsStrings>("OptionsStrings");
-		Add<StockStrings>("StockStrings");
-
-		TitleMenu menu = Add<TitleMenu>("TitleMenu");
-		menu.graveyardGUI = Skin("Header", "header", "lineSelector", "DeleteButton", "DataWell", "leaderboardStyle",
-			"HorizontalRuleLeft", "HorizontalRuleCenter", "HorizontalRuleRight");
-		menu.startButtonStyle = new GUIStyle { name = "startButton" };
-		menu.creditStyle = new GUIStyle { name = "credits" };
-		menu.credits = new TextAsset(File.ReadAllText(System.IO.Path.Combine(Application.dataPath, "credits.txt"))) { name = "credits" };
-		menu.pleaseWaitGraphic = Blank("Please wait");
-		menu.mode = MenuMode.Closed;
-
-		GUITexture black = Add<GUITexture>("Black Screen");
-		black.color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-		FadeAlpha fader = black.gameObject.AddComponent<FadeAlpha>();
-		fader.alphaTimes = new FadeAlpha.AlphaTime[] { new FadeAlpha.AlphaTime { alpha = 0f } };
-
-		GUIText copyright = Text("Copyright", "Graveyard");
-		copyright.material.color = new Color(1f, 1f, 1f, 0f);
-		FadeAlphaText copyrightFade = copyright.gameObject.AddComponent<FadeAlphaText>();
-		copyrightFade.alphaTimes = new FadeAlphaText.AlphaTime[] { new FadeAlphaText.AlphaTime { alpha = 1f, startTime = 1f, endTime = 4f } };
-
-		EmitParticlesMouseOver start = Add<EmitParticlesMouseOver>("Start Button");
-		start.emitter = start.gameObject.AddComponent<ParticleEmitter>();
-		start.mouseOverEmission = 40f;
-		start.mouseOffEmission = 10f;
-		start.clickEmitters = new ParticleEmitter[] { Add<ParticleEmitter>("Click Burst") };
-		start.menu = menu;
-
-		SplashParade splash = Add<SplashParade>("SplashParade");
-		splash.splashGUITex = new GUITexture[] { Add<GUITexture>("Splash 0"), Add<GUITexture>("Splash 1") };
-		splash.blackScreenFader = fader;
-		splash.copyright = copyrightFade;
-		splash.startButton = start;
 	}
 }

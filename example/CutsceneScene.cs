@@ -1,0 +1,8 @@
+using UnityEngine;
+
+// The "OpeningCutscene" scene.
+public static class CutsceneScene {
+	public static bool Build() {
+		return false;
+	}
+}
