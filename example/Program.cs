@@ -128,6 +128,10 @@ public static class Program {
 			}
 			Vector3 p = go.transform.position;
 			string extra = "";
+			if (Camera.main && !go.guiTexture && !go.guiText) {
+				Vector3 s = Camera.main.WorldToScreenPoint(p);
+				extra = string.Format(CultureInfo.InvariantCulture, " at screen {0:0},{1:0}", s.x, Screen.height - s.y);
+			}
 			if (go.guiText) {
 				extra = " text \"" + go.guiText.text + "\"";
 			}
