@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// A clip with subtitles, each shown from its time in seconds.
-/// </summary>
+// A spoken clip with its subtitles: subtitles[i] shows from times[i] seconds into the clip until the next one.
 public class SubbedAudioClip : MonoBehaviour {
 	public AudioClip clip;
 	public string[] subtitles;

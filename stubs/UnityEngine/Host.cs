@@ -237,7 +237,7 @@ namespace UnityEngine {
 
 		internal static void StopCoroutines(object owner) {
 			foreach (Coroutine co in coroutines) {
-				if (co.owner == owner || (object)co.owner.gameObject == owner) {
+				if ((object)co.owner == owner || (object)co.owner.gameObject == owner) {
 					co.done = true;
 				}
 			}

@@ -163,7 +163,7 @@ namespace UnityEngine {
 			for (Type t = type; t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType) {
 				bool engine = t.Namespace == "UnityEngine";
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (f.IsInitOnly || f.IsNotSerialized) {
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) {
 						continue;
 					}
 					if (engine || f.IsPublic || f.IsDefined(typeof(SerializeField), true)) {
@@ -218,7 +218,7 @@ namespace UnityEngine {
 				}
 				return dict;
 			}
-			if (type.IsClass && (type.IsSerializable || type.Namespace == "UnityEngine") && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null) {
+			if (type.IsClass && (type.IsDefined(typeof(SerializableAttribute), false) || type.Namespace == "UnityEngine") && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null) {
 				object copy = Activator.CreateInstance(type, true);
 				map[value] = copy;
 				CopyFields(value, copy, map);
