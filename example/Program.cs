@@ -16,6 +16,12 @@ public static class Program {
 			if (args[i] == "--data") {
 				data = args[i + 1];
 			}
+			if (args[i] == "--translations") {
+				Translations.folder = args[i + 1];
+			}
+			if (args[i] == "--language") {
+				Translations.language = int.Parse(args[i + 1]);
+			}
 		}
 		Host.LogHandler = Console.WriteLine;
 		Scenes.Start(data);

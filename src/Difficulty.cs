@@ -6,10 +6,11 @@ public class Difficulty {
 	public float sawZombiePercentage;
 	public float perfectBonus;
 
-	// The difficulty picked on the title screen, taken by a new graveyard.
-	public static int loadScreenDifficulty;
-	// The current graveyard's difficulty index.
+	// The current graveyard's difficulty index: its save's, or for a new one the title screen's pick.
 	public static int current;
+	public static int loadScreenDifficulty {
+		set { current = value; }
+	}
 
 	static string[] names = {"Easy", "Normal", "Hard"};
 	// Plain values: easier means more markup allowed and a smaller penalty for seen zombies.
@@ -39,10 +40,6 @@ public class Difficulty {
 
 	public static Difficulty Get() {
 		return levels[current];
-	}
-
-	public static void StartNew() {
-		current = loadScreenDifficulty;
 	}
 
 	public static void SaveToXml(XmlWriter writer) {

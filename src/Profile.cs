@@ -5,14 +5,20 @@ using System.Globalization;
 using System.IO;
 using System.Xml;
 
-/// <summary>
-/// A profile is a folder under the data folder; each graveyard is a <name>.xml save in it, and its
-/// screenshot is "Save Screenshots/<name>.png" beside the saves.
-/// </summary>
+// A profile is a folder under the data folder; each graveyard is a <name>.xml save in it, and its
+// screenshot is "Save Screenshots/<name>.png" beside the saves.
 public static class Profile {
 	public static string currentGraveyard;
-	public static string saveDirectoryPrefix;
-	public static string CurrentProfile { get; private set; }
+	static string current, currentIn;
+
+	// A profile stays current only while the data folder it was loaded from is in use.
+	public static string CurrentProfile {
+		get { return currentIn == CrossPlatform.DataPrefix ? current : null; }
+	}
+
+	public static string saveDirectoryPrefix {
+		get { return Folder(CurrentProfile) + "/"; }
+	}
 
 	static string Folder(string name) {
 		return CrossPlatform.DataPrefix + "/" + name;
@@ -27,8 +33,8 @@ public static class Profile {
 
 	public static bool Load(string name) {
 		if (!Exists(name)) return false;
-		CurrentProfile = name;
-		saveDirectoryPrefix = Folder(name) + "/";
+		current = name;
+		currentIn = CrossPlatform.DataPrefix;
 		return true;
 	}
 
@@ -76,10 +82,8 @@ public static class Profile {
 		return saveDirectoryPrefix + "Save Screenshots/" + name + ".png";
 	}
 
-	/// <summary>
-	/// Reads the save's gamestate children: <time day="N"/>, <jobs money="N" reputation="F"> and
-	/// <difficulty value="N"/>; what is missing stays 0.
-	/// </summary>
+	// Reads the save's gamestate children: <time day="N"/>, <jobs money="N" reputation="F"> and
+	// <difficulty value="N"/>; what is missing stays 0.
 	public static List<GraveyardInfo> ListGraveyards() {
 		List<GraveyardInfo> list = new List<GraveyardInfo>();
 		string[] files = Directory.GetFiles(saveDirectoryPrefix, "*.xml");

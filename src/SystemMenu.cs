@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-/// <summary>
-/// The options window and the settings behind it; each change is saved in PlayerPrefs under the
-/// keys TitleMenu.Awake reads.
-/// </summary>
+// The options window and the settings behind it; each change is saved in PlayerPrefs under the
+// keys TitleMenu.Awake reads.
 public static class SystemMenu {
 	public static List<Resolution> ValidResolutions = new List<Resolution>(Screen.resolutions);
 	public static bool fullscreen;
@@ -43,9 +41,7 @@ public static class SystemMenu {
 		AudioSettings.musicEnabled = music;
 	}
 
-	/// <summary>
-	/// Draws the options; true when Back is pressed.
-	/// </summary>
+	// Draws the options; true when Back is pressed.
 	public static bool DoOptions() {
 		OptionsStrings s = OptionsStrings.I;
 		GUILayout.BeginVertical("box");
