@@ -24,6 +24,7 @@ public static class LoaderScene {
 		fader.alphaTimes = new FadeAlpha.AlphaTime[] { new FadeAlpha.AlphaTime { alpha = 0f } };
 
 		GUIText copyright = Scenes.Text("Copyright", "Graveyard");
+		copyright.gameObject.AddComponent<LocalizeGUIText>();
 		copyright.material.color = new Color(1f, 1f, 1f, 0f);
 		FadeAlphaText copyrightFade = copyright.gameObject.AddComponent<FadeAlphaText>();
 		copyrightFade.alphaTimes = new FadeAlphaText.AlphaTime[] { new FadeAlphaText.AlphaTime { alpha = 1f, startTime = 1f, endTime = 4f } };
