@@ -136,13 +136,13 @@ public static class Program {
 			string extra = "";
 			if (Camera.main && !go.guiTexture && !go.guiText) {
 				Vector3 s = Camera.main.WorldToScreenPoint(p);
-				extra = string.Format(CultureInfo.InvariantCulture, " at screen {0:0},{1:0}", s.x, Screen.height - s.y);
+				if (s.z > 0f) extra = string.Format(CultureInfo.InvariantCulture, " at screen {0:0},{1:0}", s.x, Screen.height - s.y);
 			}
 			if (go.guiText) {
 				extra = " text \"" + go.guiText.text + "\"";
 			}
 			if (go.guiTexture) {
-				extra = string.Format(CultureInfo.InvariantCulture, " alpha {0:0.00}", go.guiTexture.color.a);
+				extra = string.Format(CultureInfo.InvariantCulture, " alpha {0:0.00}", go.guiTexture.color.a) + (go.guiTexture.enabled ? "" : " (hidden)");
 			}
 			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} ({1:0.##}, {2:0.##}, {3:0.##}){4}", go.name, p.x, p.y, p.z, extra));
 		}
