@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// The cursor the game wants: a tool's texture, the special-square cursor, or the default (current null).
-/// </summary>
+// The cursor the game wants: a tool's texture, the special-square cursor, or the default (current null).
 public static class CursorManager {
 	public static Texture current;
 	public static bool special;

@@ -3,10 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 
-/// <summary>
-/// The graveyard's squares, laid out on x and z one unit apart: square (x,y) is centred at world (x, 0, y).
-/// Awake builds the statics from the inspector fields; the game uses only the statics.
-/// </summary>
+// The graveyard's squares, laid out on x and z one unit apart: square (x,y) is centred at world (x, 0, y).
+// Awake builds the statics from the inspector fields; the game uses only the statics.
 [AddComponentMenu("Grid/Grid")]
 public class Grid : MonoBehaviour {
 	public int width = 20;
@@ -68,9 +66,7 @@ public class Grid : MonoBehaviour {
 		return squares[UnityEngine.Random.Range(0, squares.GetLength(0)), UnityEngine.Random.Range(0, squares.GetLength(1))];
 	}
 
-	/// <summary>
-	/// The squares of a selection in one array, column by column; null entries stay.
-	/// </summary>
+	// The squares of a selection in one array, column by column; null entries stay.
 	public static Square[] FlattenSquareArray(Square[,] selection) {
 		if (selection == null) {
 			return null;
@@ -83,9 +79,7 @@ public class Grid : MonoBehaviour {
 		return flat;
 	}
 
-	/// <summary>
-	/// The four neighbours of a square (right, left, up, down); null where outside the grid.
-	/// </summary>
+	// The four neighbours of a square (right, left, up, down); null where outside the grid.
 	public static Square[] Neighbours(Square square) {
 		IntVector2 l = square.location;
 		return new Square[] {
@@ -94,10 +88,8 @@ public class Grid : MonoBehaviour {
 		};
 	}
 
-	/// <summary>
-	/// Breadth-first over passable squares from start; returns the nearest square for which isGoal holds
-	/// (passable or not), or null. cameFrom maps each reached square to the one before it.
-	/// </summary>
+	// Breadth-first over passable squares from start; returns the nearest square for which isGoal holds
+	// (passable or not), or null. cameFrom maps each reached square to the one before it.
 	static Square Search(Square start, Predicate<Square> isGoal, Dictionary<Square, Square> cameFrom) {
 		Queue<Square> open = new Queue<Square>();
 		open.Enqueue(start);
@@ -121,10 +113,8 @@ public class Grid : MonoBehaviour {
 		return null;
 	}
 
-	/// <summary>
-	/// The squares to walk from one square to another over passable squares, without from and with to.
-	/// Empty when there is no path, when to is not passable, or when from is to.
-	/// </summary>
+	// The squares to walk from one square to another over passable squares, without from and with to.
+	// Empty when there is no path, when to is not passable, or when from is to.
 	public static LinkedList<Square> GetPath(Square from, Square to) {
 		LinkedList<Square> path = new LinkedList<Square>();
 		if (!from || !to || from == to || !to.Passable) {
@@ -137,10 +127,8 @@ public class Grid : MonoBehaviour {
 		return path;
 	}
 
-	/// <summary>
-	/// The location of the nearest square holding the named item that can be reached from the given
-	/// location; that location itself when there is none.
-	/// </summary>
+	// The location of the nearest square holding the named item that can be reached from the given
+	// location; that location itself when there is none.
 	public static IntVector2 FindClosestAccessible(string itemName, IntVector2 from) {
 		Square start = GetSquare(from);
 		if (!start) {
@@ -159,9 +147,7 @@ public class Grid : MonoBehaviour {
 		return null;
 	}
 
-	/// <summary>
-	/// Sets the square's type; a type with a prefab gets an instance of it placed on the square as its item.
-	/// </summary>
+	// Sets the square's type; a type with a prefab gets an instance of it placed on the square as its item.
 	public static SquareItem PlaceItem(IntVector2 location, SquareItemType type) {
 		Square square = GetSquare(location);
 		if (!square) {
@@ -212,9 +198,7 @@ public class Grid : MonoBehaviour {
 		writer.WriteEndElement();
 	}
 
-	/// <summary>
-	/// Expects the reader on the squares element and leaves it past its end.
-	/// </summary>
+	// Expects the reader on the squares element and leaves it past its end.
 	public static void LoadFromXml(XmlReader reader) {
 		foreach (Square square in squares) {
 			if (square.item || square.type != noItemType) {

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-/// <summary>
-/// Rectangles of squares: reading the squares they cover, and the highlight shown on each layer.
-/// </summary>
+// Rectangles of squares: reading the squares they cover, and the highlight shown on each layer.
 public static class GridSelection {
 	public enum Layer {
 		Tool
@@ -13,10 +11,8 @@ public static class GridSelection {
 	public static Dictionary<Layer, Rect> shownRects = new Dictionary<Layer, Rect>();
 	public static Dictionary<Layer, Color> shownColors = new Dictionary<Layer, Color>();
 
-	/// <summary>
-	/// The squares under a rect in grid units, indexed [x, y] from its corner; null outside the grid,
-	/// and null altogether when none is inside.
-	/// </summary>
+	// The squares under a rect in grid units, indexed [x, y] from its corner; null outside the grid,
+	// and null altogether when none is inside.
 	public static Square[,] GetSquaresFromSelection(Rect selection) {
 		int x0 = Mathf.RoundToInt(selection.x), y0 = Mathf.RoundToInt(selection.y);
 		Square[,] result = new Square[Mathf.RoundToInt(selection.width), Mathf.RoundToInt(selection.height)];

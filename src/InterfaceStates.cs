@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-/// <summary>
-/// A stack of interface states, PLAYING at the bottom, deciding which actions the interface allows now.
-/// </summary>
+// A stack of interface states, PLAYING at the bottom, deciding which actions the interface allows now.
 public static class InterfaceStates {
 	static List<InterfaceState> stack = new List<InterfaceState> { InterfaceState.PLAYING };
 	static List<ICursorOccluding> occluders = new List<ICursorOccluding>();
@@ -40,9 +38,7 @@ public static class InterfaceStates {
 		occluders.Add(occluder);
 	}
 
-	/// <summary>
-	/// True when any live registered occluder covers the mouse (in GUI coordinates).
-	/// </summary>
+	// True when any live registered occluder covers the mouse (in GUI coordinates).
 	public static bool CursorOccluded {
 		get {
 			Vector2 mouse = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
@@ -58,9 +54,7 @@ public static class InterfaceStates {
 		}
 	}
 
-	/// <summary>
-	/// Statics outlive a scene: a new scene starts from PLAYING with no occluders (TimeManager.Awake calls this).
-	/// </summary>
+	// Statics outlive a scene: a new scene starts from PLAYING with no occluders (TimeManager.Awake calls this).
 	public static void Reset() {
 		stack.Clear();
 		stack.Add(InterfaceState.PLAYING);

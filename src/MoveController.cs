@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Moves its object on the x/z plane at speed, facing the way it moves.
-/// </summary>
+// Moves its object on the x/z plane at speed, facing the way it moves.
 [AddComponentMenu("Player/MoveController")]
 public class MoveController : MonoBehaviour {
 	// Units per second for a unit-length direction.

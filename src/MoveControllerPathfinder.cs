@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-/// <summary>
-/// Walks the player along Grid paths, one square centre after another, through its MoveController.
-/// </summary>
+// Walks the player along Grid paths, one square centre after another, through its MoveController.
 [AddComponentMenu("Player/MoveControllerPathfinder")]
 public class MoveControllerPathfinder : MonoBehaviour {
 	public static MoveControllerPathfinder instance;
@@ -30,10 +28,8 @@ public class MoveControllerPathfinder : MonoBehaviour {
 		path = Grid.GetPath(Grid.WorldToGridSquare(transform.position), square);
 	}
 
-	/// <summary>
-	/// Walks to the nearest reachable passable neighbour of the square; the mover hears Arrived there,
-	/// or Failed at once when no neighbour can be reached.
-	/// </summary>
+	// Walks to the nearest reachable passable neighbour of the square; the mover hears Arrived there,
+	// or Failed at once when no neighbour can be reached.
 	public void MoveNextToSquare(Square square, IMouseMover mover) {
 		Stop();
 		Square here = Grid.WorldToGridSquare(transform.position);

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-/// <summary>
-/// The square centres an NPC walks through from one world point to another, over Grid.GetPath.
-/// </summary>
+// The square centres an NPC walks through from one world point to another, over Grid.GetPath.
 public class NPCPath {
 	public static readonly NPCPath empty = new NPCPath();
 

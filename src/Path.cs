@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-/// <summary>
-/// The path tool: its subtools lay dirt (0) or cobble (1) on the squares clicked or dragged over.
-/// </summary>
+// The path tool: its subtools lay dirt (0) or cobble (1) on the squares clicked or dragged over.
 [AddComponentMenu("Interface/Path")]
 public class Path : Tool {
 	// Squares where paths meet the road: a path square is connected when path squares join it to one of these.

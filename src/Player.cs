@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Xml;
 
-/// <summary>
-/// The player object's statics, set in Awake from this object and the inspector fields.
-/// </summary>
+// The player object's statics, set in Awake from this object and the inspector fields.
 [AddComponentMenu("Player/Player")]
 public class Player : MonoBehaviour {
 	public static new Transform transform;
@@ -83,9 +81,7 @@ public class Player : MonoBehaviour {
 		writer.WriteEndElement();
 	}
 
-	/// <summary>
-	/// Expects the reader on the player element and leaves it past it.
-	/// </summary>
+	// Expects the reader on the player element and leaves it past it.
 	public static void LoadFromXml(XmlReader reader) {
 		transform.position = new Vector3(XmlConvert.ToSingle(reader.GetAttribute("x")),
 			XmlConvert.ToSingle(reader.GetAttribute("y")), XmlConvert.ToSingle(reader.GetAttribute("z")));

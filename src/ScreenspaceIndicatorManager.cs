@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-/// <summary>
-/// Points on screen the tutorial and alerts draw attention to.
-/// </summary>
+// Points on screen the tutorial and alerts draw attention to.
 public static class ScreenspaceIndicatorManager {
 	public static List<Vector2> indicators = new List<Vector2>();
 

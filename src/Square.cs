@@ -8,9 +8,7 @@ public class Square : MonoBehaviour {
 	public TileType tileType;
 	public Grave grave;
 
-	/// <summary>
-	/// Set by Path.ConnectPaths: this path square joins a road entry through path squares.
-	/// </summary>
+	// Set by Path.ConnectPaths: this path square joins a road entry through path squares.
 	public bool ConnectedPath { get; set; }
 
 	public bool Passable {

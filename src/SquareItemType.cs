@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// A kind of thing that can stand on a square. Grid.PlaceItem instantiates prefab, when set, as the square's item.
-/// </summary>
+// A kind of thing that can stand on a square. Grid.PlaceItem instantiates prefab, when set, as the square's item.
 [AddComponentMenu("Grid/SquareItemType")]
 public class SquareItemType : MonoBehaviour, INamed {
 	public string fullName;

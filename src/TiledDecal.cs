@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// The ground decal of one path kind; nothing is drawn, UpdateMesh recounts the squares it covers.
-/// </summary>
+// The ground decal of one path kind; nothing is drawn, UpdateMesh recounts the squares it covers.
 [AddComponentMenu("Grid/TiledDecal")]
 public class TiledDecal : MonoBehaviour {
 	public TileType tileType;

@@ -2,9 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
 
-/// <summary>
-/// The game's clock: the day number and the time of day in seconds, running from dayStart to dayEnd.
-/// </summary>
+// The game's clock: the day number and the time of day in seconds, running from dayStart to dayEnd.
 [AddComponentMenu("Time/TimeManager")]
 public class TimeManager : MonoBehaviour {
 	public static TimeManager instance;
@@ -69,9 +67,7 @@ public class TimeManager : MonoBehaviour {
 		cleanups.Remove(cleanup);
 	}
 
-	/// <summary>
-	/// Cleans up the day's objects, then loads mapToLoad when set; otherwise starts the next day and saves it.
-	/// </summary>
+	// Cleans up the day's objects, then loads mapToLoad when set; otherwise starts the next day and saves it.
 	public static void DayEnd() {
 		foreach (ICleanup cleanup in new List<ICleanup>(cleanups)) {
 			if (mapToLoad != null) {
@@ -107,9 +103,7 @@ public class TimeManager : MonoBehaviour {
 		writer.WriteEndElement();
 	}
 
-	/// <summary>
-	/// Expects the reader on the time element and leaves it past it.
-	/// </summary>
+	// Expects the reader on the time element and leaves it past it.
 	public static void LoadFromXml(XmlReader reader) {
 		instance.day = XmlConvert.ToInt32(reader.GetAttribute("day"));
 		instance.timeOfDay = XmlConvert.ToSingle(reader.GetAttribute("timeOfDay"));

@@ -222,8 +222,63 @@ public class Tools : MonoBehaviour, ICursorOccluding, IMouseMover {
     public void Failed() {
     }
 
+    void Awake() {
+        instance = this;
+    }
+
+    // TimeManager.Awake clears the occluders, so Tools registers once the scene is awake, like Alerts.
+    void Start() {
+        InterfaceStates.RegisterCursorOcclusion(this);
+    }
+
     public bool OccludesPosition(Vector2 v) {
-        return false;
+        return absToolbarOcclusionGap.Contains(v) || toolbarRect.Contains(v) || (selecting > -1 && popupRect.Contains(v));
+    }
+
+    // The toolbar gap sits in the bottom left corner: the day and time at its top, the tool buttons in a row at its
+    // bottom, a tool's subtool popup stacked above its button.
+    void OnGUI() {
+        GUI.skin = GraveyardGUI.skin;
+        absToolbarOcclusionGap = new Rect(toolbarOcclusionGap.x, Screen.height - toolbarOcclusionGap.y - toolbarOcclusionGap.height,
+                                          toolbarOcclusionGap.width, toolbarOcclusionGap.height);
+        int minutes = (int)(TimeManager.TimeOfDay / 60);
+        GUI.Label(new Rect(absToolbarOcclusionGap.x + dayOffset.x, absToolbarOcclusionGap.y + dayOffset.y, dayOffset.width, dayOffset.height),
+                  Localization.Translate(dayString) + " " + TimeManager.instance.day + " " + (minutes / 60).ToString("00") + ":" + (minutes % 60).ToString("00"),
+                  clockTextStyle);
+        if (!InterfaceStates.AllowedAction(InterfaceAction.SHOWGAMEGUI)) {
+            return;
+        }
+        toolbarRect = new Rect(toolbarPaddingLeft, Screen.height - toolbarPaddingBottom - toolbarSize.y, 0, toolbarSize.y);
+        for (int i = 0; i < tools.Length; i++) {
+            if (!enabledTools[i]) {
+                continue;
+            }
+            Rect button = new Rect(toolbarRect.xMax, toolbarRect.y, toolbarSize.x, toolbarSize.y);
+            toolbarRect.width += toolbarSize.x;
+            if (GUI.Button(button, Localization.Translate(tools[i].fullName)) && InterfaceStates.AllowedAction(InterfaceAction.TOOLS)
+                && Tutorials.AllowedToPickTool(tools[i].name)) {
+                if (selecting == i) {
+                    CancelSelectSubtool();
+                } else if (tools[i].SubtoolCount > 1) {
+                    popupRect = new Rect(button.x, button.y - toolbarSize.y * tools[i].SubtoolCount, toolbarSize.x, toolbarSize.y * tools[i].SubtoolCount);
+                    StartCoroutine(StartSelectSubtool(i));
+                } else {
+                    SwitchTool(i, tools[i].SubtoolIndex);
+                }
+            }
+        }
+        if (selecting > -1) {
+            string[] names = tools[selecting].SubtoolNames;
+            for (int j = 0; j < names.Length; j++) {
+                if (GUI.Button(new Rect(popupRect.x, popupRect.y + j * toolbarSize.y, popupRect.width, toolbarSize.y), Localization.Translate(names[j]))) {
+                    StartCoroutine(FinishSelectSubtool(j));
+                }
+            }
+        }
+        // The cursor the selection asks for is drawn at the mouse.
+        if (CursorManager.current) {
+            GUI.Label(new Rect(Input.mousePosition.x, Screen.height - Input.mousePosition.y, 32, 32), CursorManager.current);
+        }
     }
     
     public void SwitchTool(int toolIndex, int subtoolIndex) {

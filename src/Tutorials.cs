@@ -3,10 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 
-/// <summary>
-/// The tutorial's stages, which the game advances through Action, and the one-time tips.
-/// A tip pauses time and holds the interface in TUTORIAL until its Ok is clicked.
-/// </summary>
+// The tutorial's stages, which the game advances through Action, and the one-time tips.
+// A tip pauses time and holds the interface in TUTORIAL until its Ok is clicked.
 [AddComponentMenu("Interface/Tutorials")]
 public class Tutorials : MonoBehaviour {
 	[Serializable]
@@ -25,7 +23,7 @@ public class Tutorials : MonoBehaviour {
 	public int declineJobIndex = 2;
 	public int acceptJobIndex = 3;
 	public int talkToFuneralNPCIndex = 4;
-	public Tip[] tips;
+	public Tip[] tips = new Tip[0];
 	public Rect tipRect = new Rect(312, 250, 400, 200);
 	// How close the player must come to the object named WalkTarget to finish the move-around stage.
 	public float walkTargetDistance = 1;
@@ -39,7 +37,12 @@ public class Tutorials : MonoBehaviour {
 	}
 
 	void Update() {
-		if (ShowTutorials() && stage == moveAroundIndex && Player.transform) {
+		if (!ShowTutorials()) {
+			return;
+		}
+		// Each stage opens with its tip, when one is named "stage" and the stage's number.
+		ShowTip("stage" + stage);
+		if (stage == moveAroundIndex && Player.transform) {
 			GameObject target = GameObject.Find("WalkTarget");
 			if (target && Vector3.Distance(Player.transform.position, target.transform.position) < walkTargetDistance) {
 				ScreenspaceIndicatorManager.ClearAllIndicators();
@@ -83,24 +86,22 @@ public class Tutorials : MonoBehaviour {
 		}
 	}
 
-	/// <summary>
-	/// Shows the tip once per graveyard, unless tips are off or another tip is showing; true when shown now.
-	/// </summary>
+	// Shows the tip of that name once per graveyard, unless tips are off or another tip is showing; true when shown now.
 	public static bool ShowTip(string key) {
 		if (!instance || !instance.showTutorials || instance.showingTip || instance.shownTips.Contains(key)) {
 			return false;
 		}
-		instance.shownTips.Add(key);
-		instance.tipText = key;
-		foreach (Tip tip in instance.tips ?? new Tip[0]) {
+		foreach (Tip tip in instance.tips) {
 			if (tip.name == key) {
+				instance.shownTips.Add(key);
 				instance.tipText = tip.text;
+				instance.showingTip = true;
+				TimeManager.Pause();
+				InterfaceStates.SetAndPush(InterfaceState.TUTORIAL);
+				return true;
 			}
 		}
-		instance.showingTip = true;
-		TimeManager.Pause();
-		InterfaceStates.SetAndPush(InterfaceState.TUTORIAL);
-		return true;
+		return false;
 	}
 
 	public void DeactivatePopup() {
@@ -125,7 +126,11 @@ public class Tutorials : MonoBehaviour {
 		return !Running || instance.stage != instance.acceptJobIndex;
 	}
 
+	// Lays a gray veil over the control just drawn, such as the job button the tutorial forbids now.
 	public static void GrayOutLastRect() {
+		GUI.color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+		GUI.Box(GUILayoutUtility.GetLastRect(), "");
+		GUI.color = Color.white;
 	}
 
 	public static void SaveToXml(XmlWriter writer) {
@@ -141,9 +146,7 @@ public class Tutorials : MonoBehaviour {
 		writer.WriteEndElement();
 	}
 
-	/// <summary>
-	/// Expects the reader on the tutorials element and leaves it past its end.
-	/// </summary>
+	// Expects the reader on the tutorials element and leaves it past its end.
 	public static void LoadFromXml(XmlReader reader) {
 		instance.stage = XmlConvert.ToInt32(reader.GetAttribute("stage"));
 		instance.shownTips.Clear();
