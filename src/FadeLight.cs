@@ -18,9 +18,9 @@ public class FadeLight : MonoBehaviour
     float startTime = Time.time;
     while(Time.time < startTime + length)
     {
-      // The last frame may stop short of black, as no final value is set after the loop.
       light.color = Color.Lerp(startValue, Color.black, (Time.time - startTime)/length);
       yield return 0;
     }
+    light.color = Color.black;
   }
 }

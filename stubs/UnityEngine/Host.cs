@@ -140,6 +140,12 @@ namespace UnityEngine {
 			}
 			StepCoroutines();
 			Call(live, "LateUpdate");
+			foreach (Component c in live) {
+				Renderer r = c.gameObject.renderer;
+				if (c is MonoBehaviour && c.started && Live(c) && (object)r != null && r.enabled) {
+					Invoke(c, "OnWillRenderObject", null);
+				}
+			}
 			HostInput.BeginGUI();
 			Call(LiveComponents(), "OnGUI");
 			HostInput.EndGUI();
