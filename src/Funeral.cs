@@ -1,15 +1,63 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
+/// <summary>
+/// A funeral at a grave: mourners gather round it, the body is buried, then the car's FuneralNPC gets out
+/// to give the report. Made from JobManager's funeral prefab.
+/// </summary>
 public class Funeral : MonoBehaviour {
+	public Funeralgoer funeralgoer;
+	public int mourners = 3;
+	// Seconds the mourners stand at the grave before the burial.
+	public float duration = 5;
+	public CarController car;
+	public Job job;
+
 	public static Funeral DoFuneral(CarController car, Job job) {
-		return null;
+		Funeral funeral = (Funeral)Instantiate(JobManager.instance.funeral);
+		funeral.car = car;
+		funeral.job = job;
+		return funeral;
 	}
 
-	public static List<Square> ValidSquares(Grave grave, IntVector2 from) {
-		return new List<Square>();
+	IEnumerator Start() {
+		int count = 0;
+		foreach (Square s in ValidSquares(job.grave, car.spawnLocation)) {
+			if (count++ == mourners) {
+				break;
+			}
+			Funeralgoer goer = (Funeralgoer)Instantiate(funeralgoer, s.transform.position, Quaternion.identity);
+			goer.funeral = this;
+			goer.transform.parent = transform;
+		}
+		yield return new WaitForSeconds(duration);
+		job.Burial();
+		car.SpawnNPC();
+	}
+
+	// The mourners go with the car when it is cleaned up at the day's end.
+	void Update() {
+		if (!car) {
+			Destroy(gameObject);
+		}
 	}
 
 	public void SawZombie() {
+		job.sawZombie = true;
+	}
+
+	/// <summary>
+	/// The passable squares round the grave (not on a grave) that can be walked to from the given location.
+	/// </summary>
+	public static List<Square> ValidSquares(Grave grave, IntVector2 from) {
+		List<Square> valid = new List<Square>();
+		Square start = Grid.GetSquare(from);
+		foreach (Square s in Grid.FlattenSquareArray(GridSelection.GetSquaresFromSelection(Grave.GetSurroundingSelection(grave)))) {
+			if (s && s.Passable && !s.HasGrave && (s == start || Grid.GetPath(start, s).Count > 0)) {
+				valid.Add(s);
+			}
+		}
+		return valid;
 	}
 }

@@ -1,51 +1,141 @@
 using UnityEngine;
+using System.Collections.Generic;
 using System.Xml;
 
-public class JobManager : MonoBehaviour {
+/// <summary>
+/// The graveyard's business: the job types and report subjects, the accepted jobs, money, reputation and
+/// population. The day's end counts the accepted jobs' days down.
+/// </summary>
+public class JobManager : MonoBehaviour, ICleanup {
 	public static JobManager instance;
 
 	public JobTypeDef[] jobTypeDef;
 	public ReportSubject noGraveReport, tooCheapReport, notReachableReport, spaceReport, pathReport,
 		unconnectedPathReport, normalReport, zombiesReport, perfectGraveReport;
 	public Texture redX, checkMark;
+	public Funeral funeral;
+	public BossJob[] bossJobs = new BossJob[0];
+	// The first visitors' job types, in order (the tutorial's decline lesson wants a rich one first).
+	public int[] earlyJobTypes = { 2 };
+	// The level rises by one every populationPerLevel burials.
+	public int populationPerLevel = 5;
+
+	public int money = 500;
+	public float reputation = 0.5f;
+	public int population;
+	public List<Job> jobs = new List<Job>();
+	int earlyJobIndex;
+	Job earlyJob;
 
 	void Awake() {
-		if (!instance) {
-			instance = this;
-		}
+		instance = this;
+		Grave.graves.Clear();
+	}
+
+	void Start() {
+		TimeManager.RegisterCleanup(this);
 	}
 
 	public static void AddJob(Job job) {
+		instance.jobs.Add(job);
+		if (job == instance.earlyJob) {
+			NotifyDoneEarlyJob();
+		}
 	}
 
+	/// <summary>
+	/// Pays a funeral the family was content with (the capped score and the tip); reputation rises by
+	/// 0.05 for it and falls by 0.1 for one they would not pay for.
+	/// </summary>
 	public static void FinishJob(Job job) {
+		bool paid = job.valuableEnough && job.reachable && job.grave != null;
+		if (paid) {
+			instance.money += job.ClampFuneralScore() + job.tip;
+		}
+		instance.reputation = Mathf.Clamp01(instance.reputation + (paid ? 0.05f : -0.1f));
+		job.Finish();
+		instance.jobs.Remove(job);
 	}
 
 	public static BossJob CurrentBossJob() {
+		foreach (BossJob job in instance.bossJobs) {
+			if (job.state != BossState.Complete && job.state != BossState.Failed) {
+				return job;
+			}
+		}
 		return null;
 	}
 
 	public static Job CurrentEarlyJob() {
-		return null;
+		if (instance.earlyJob == null && instance.earlyJobIndex < instance.earlyJobTypes.Length) {
+			instance.earlyJob = JobScheduler.NewJob(instance.earlyJobTypes[instance.earlyJobIndex]);
+		}
+		return instance.earlyJob;
 	}
 
 	public static void NotifyDoneEarlyJob() {
+		instance.earlyJobIndex++;
+		instance.earlyJob = null;
 	}
 
 	public static void NotifyBossComplete() {
 	}
 
 	public static void IncrementPopulation() {
+		int level = GetLevel();
+		instance.population++;
+		if (GetLevel() > level) {
+			LevelUpdater.UpdateAllWithEffects(GetLevel());
+		}
 	}
 
 	public static int GetLevel() {
-		return 0;
+		return instance.population / instance.populationPerLevel;
+	}
+
+	// An accepted job still without a grave when its days run out gets its funeral all the same.
+	public void Cleanup() {
+		foreach (Job job in jobs) {
+			if (job.state == JobState.Accepted && --job.daysLeft <= 0) {
+				FuneralScheduler.ScheduleFuneral(job);
+			}
+		}
+	}
+
+	public void CleanupForLoad() {
 	}
 
 	public static void SaveToXml(XmlWriter writer) {
+		writer.WriteStartElement("jobs");
+		writer.WriteAttributeString("money", XmlConvert.ToString(instance.money));
+		writer.WriteAttributeString("reputation", XmlConvert.ToString(instance.reputation));
+		writer.WriteAttributeString("population", XmlConvert.ToString(instance.population));
+		foreach (Job job in instance.jobs) {
+			job.SaveToXml(writer);
+		}
+		writer.WriteEndElement();
 	}
 
+	/// <summary>
+	/// Expects the reader on the jobs element and leaves it past its end.
+	/// </summary>
 	public static void LoadFromXml(XmlReader reader) {
+		instance.money = XmlConvert.ToInt32(reader.GetAttribute("money"));
+		instance.reputation = XmlConvert.ToSingle(reader.GetAttribute("reputation"));
+		instance.population = XmlConvert.ToInt32(reader.GetAttribute("population"));
+		instance.jobs.Clear();
+		bool empty = reader.IsEmptyElement;
+		reader.ReadStartElement("jobs");
+		if (empty) {
+			return;
+		}
+		while (reader.LocalName == "job") {
+			Job job = new Job();
+			job.LoadFromXml(reader);
+			instance.jobs.Add(job);
+			reader.Read();
+		}
+		reader.ReadEndElement();
 	}
 }
 
