@@ -159,9 +159,10 @@ public class CarController: MonoBehaviour, ICleanup
 		}
 	}
 	public void Continue() {
-		// Clearing the job keeps Cleanup from rescheduling a funeral that has already been
-		// handled.
+		// Clearing the job and bossFuneral keeps Cleanup from rescheduling a funeral that has
+		// already been handled.
 		job = null;
+		bossFuneral = false;
 		if(pauseCarMove != null)
 			pauseCarMove.gameObject.active=true;
 		if(collider != null)

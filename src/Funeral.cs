@@ -23,7 +23,7 @@ public class Funeral : MonoBehaviour {
 
 	IEnumerator Start() {
 		int count = 0;
-		foreach (Square s in ValidSquares(job.grave, car.spawnLocation)) {
+		foreach (Square s in MournerSquares()) {
 			if (count++ == mourners) {
 				break;
 			}
@@ -32,8 +32,17 @@ public class Funeral : MonoBehaviour {
 			goer.transform.parent = transform;
 		}
 		yield return new WaitForSeconds(duration);
-		job.Burial();
+		Bury();
 		car.SpawnNPC();
+	}
+
+	// Where the mourners stand and who is buried: a BossFuneral has its own.
+	protected virtual List<Square> MournerSquares() {
+		return ValidSquares(job.grave, car.spawnLocation);
+	}
+
+	protected virtual void Bury() {
+		job.Burial();
 	}
 
 	// The mourners go with the car when it is cleaned up at the day's end.
@@ -43,17 +52,24 @@ public class Funeral : MonoBehaviour {
 		}
 	}
 
+	// A boss funeral has no job whose report a zombie could spoil.
 	public void SawZombie() {
-		job.sawZombie = true;
+		if (job != null) {
+			job.sawZombie = true;
+		}
+	}
+
+	public static List<Square> ValidSquares(Grave grave, IntVector2 from) {
+		return ValidSquares(Grave.GetSurroundingSelection(grave), from);
 	}
 
 	/// <summary>
-	/// The passable squares round the grave (not on a grave) that can be walked to from the given location.
+	/// The passable squares of the area (not on a grave) that can be walked to from the given location.
 	/// </summary>
-	public static List<Square> ValidSquares(Grave grave, IntVector2 from) {
+	public static List<Square> ValidSquares(Rect area, IntVector2 from) {
 		List<Square> valid = new List<Square>();
 		Square start = Grid.GetSquare(from);
-		foreach (Square s in Grid.FlattenSquareArray(GridSelection.GetSquaresFromSelection(Grave.GetSurroundingSelection(grave)))) {
+		foreach (Square s in Grid.FlattenSquareArray(GridSelection.GetSquaresFromSelection(area))) {
 			if (s && s.Passable && !s.HasGrave && (s == start || Grid.GetPath(start, s).Count > 0)) {
 				valid.Add(s);
 			}

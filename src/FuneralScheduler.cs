@@ -31,6 +31,21 @@ public static class FuneralScheduler {
 	}
 
 	/// <summary>
+	/// Sends the boss funeral along the road when the road holds no funeral: the current boss job's car, with
+	/// bossFuneral set, whose NPC gets out at npcLocation after the funeral.
+	/// </summary>
+	public static void SendBoss(CarPath road, SquareItemType npc, IntVector2 npcLocation) {
+		CarController car;
+		if (!bossFuneralScheduled || (cars.TryGetValue(road, out car) && car)) {
+			return;
+		}
+		bossFuneralScheduled = false;
+		car = Car.SpawnCar(JobManager.CurrentBossJob().carType, road, npc, npcLocation);
+		car.bossFuneral = true;
+		cars[road] = car;
+	}
+
+	/// <summary>
 	/// Sends the first scheduled funeral's car along the road when the road holds no funeral; its
 	/// FuneralNPC gets out at npcLocation.
 	/// </summary>

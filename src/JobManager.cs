@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Xml;
 
 /// <summary>
-/// The graveyard's business: the job types and report subjects, the accepted jobs, money, reputation and
-/// population. The day's end counts the accepted jobs' days down.
+/// The graveyard's business: the job types and report subjects, the accepted jobs, the boss jobs, money,
+/// reputation and population. The day's end counts the accepted jobs' days down.
 /// </summary>
 public class JobManager : MonoBehaviour, ICleanup {
 	public static JobManager instance;
@@ -15,6 +15,7 @@ public class JobManager : MonoBehaviour, ICleanup {
 	public Texture redX, checkMark;
 	public Funeral funeral;
 	public BossJob[] bossJobs = new BossJob[0];
+	public BossFuneral bossFuneral;
 	// The first visitors' job types, in order (the tutorial's decline lesson wants a rich one first).
 	public int[] earlyJobTypes = { 2 };
 	// The level rises by one every populationPerLevel burials.
@@ -34,6 +35,14 @@ public class JobManager : MonoBehaviour, ICleanup {
 
 	void Start() {
 		TimeManager.RegisterCleanup(this);
+	}
+
+	// The accepted boss job unlocks as soon as the player holds its lithodes.
+	void Update() {
+		BossJob boss = CurrentBossJob();
+		if (boss != null && boss.CanUnlock()) {
+			boss.Unlock();
+		}
 	}
 
 	public static void AddJob(Job job) {
@@ -78,7 +87,12 @@ public class JobManager : MonoBehaviour, ICleanup {
 		instance.earlyJob = null;
 	}
 
+	// The next boss job is offered; its visitor comes once the level allows (JobScheduler).
 	public static void NotifyBossComplete() {
+		BossJob next = CurrentBossJob();
+		if (next != null) {
+			next.MakeAvailable();
+		}
 	}
 
 	public static void IncrementPopulation() {
@@ -113,6 +127,11 @@ public class JobManager : MonoBehaviour, ICleanup {
 		foreach (Job job in instance.jobs) {
 			job.SaveToXml(writer);
 		}
+		foreach (BossJob boss in instance.bossJobs) {
+			writer.WriteStartElement("boss");
+			writer.WriteAttributeString("state", boss.state.ToString());
+			writer.WriteEndElement();
+		}
 		writer.WriteEndElement();
 	}
 
@@ -134,6 +153,10 @@ public class JobManager : MonoBehaviour, ICleanup {
 			job.LoadFromXml(reader);
 			instance.jobs.Add(job);
 			reader.Read();
+		}
+		for (int i = 0; reader.LocalName == "boss"; i++) {
+			instance.bossJobs[i].LoadState((BossState)System.Enum.Parse(typeof(BossState), reader.GetAttribute("state")));
+			reader.ReadStartElement("boss");
 		}
 		reader.ReadEndElement();
 	}

@@ -14,6 +14,8 @@ public class JobScheduler : MonoBehaviour, ICleanup {
 	public SquareItemType[] npcs;
 	public IntVector2[] spots;
 	public CarController deliveryVan, endGameCar;
+	// The boss funeral's NPC; the boss road, spot and visitor are slot Boss of roads, spots and npcs.
+	public SquareItemType bossFuneralNPC;
 	public string[] names;
 	// The item types a family may like or dislike.
 	public SquareItemType[] likeableItems;
@@ -40,6 +42,13 @@ public class JobScheduler : MonoBehaviour, ICleanup {
 			return;
 		}
 		FuneralScheduler.SendNext(roads[(int)DrivewayIcon.Funeral], npcs[(int)DrivewayIcon.Funeral], spots[(int)DrivewayIcon.Funeral]);
+		FuneralScheduler.SendBoss(roads[(int)DrivewayIcon.Boss], bossFuneralNPC, spots[(int)DrivewayIcon.Boss]);
+		BossJob boss = JobManager.CurrentBossJob();
+		// The visitor of the i-th boss job comes from level i + 1 on: the graveyard grows between commissions.
+		if (!bossRoadInUse && boss != null && boss.state == BossState.Available && JobManager.GetLevel() > System.Array.IndexOf(JobManager.instance.bossJobs, boss)) {
+			bossRoadInUse = true;
+			Send(DrivewayIcon.Boss, boss.carType);
+		}
 		if (!vanSent && TimeManager.TimeOfDay >= deliveryTime) {
 			vanSent = true;
 			Send(DrivewayIcon.Delivery, deliveryVan);
@@ -82,9 +91,9 @@ public class JobScheduler : MonoBehaviour, ICleanup {
 		return job;
 	}
 
-	// Every car is gone at the day's end: the road is free, and the van and the end-game visitor may come again.
+	// Every car is gone at the day's end: the roads are free, and the van and the end-game visitor may come again.
 	public void Cleanup() {
-		roadInUse = false;
+		roadInUse = bossRoadInUse = false;
 		vanSent = endGameSent = false;
 	}
 
