@@ -13,6 +13,10 @@ public static partial class MainScene {
 	public static Tools tools;
 	public static GUISkin skin;
 	public static Camera mainCamera;
+	// The host's --cheats option, given to the player's cheats field.
+	public static bool cheats;
+	static Path pathTool;
+	static SunMoon sunMoon;
 	static List<Tool> toolList;
 	static List<bool> toolEnabled;
 
@@ -22,6 +26,7 @@ public static partial class MainScene {
 		Boss();
 		Creatures();
 		Scenery();
+		Saves();
 		grid.itemTypes = itemTypes.ToArray();
 		setup.levelUpdaters = levelUpdaters.ToArray();
 		tools.tools = toolList.ToArray();
@@ -139,6 +144,7 @@ public static partial class MainScene {
 		playerObject.tag = "Player";
 		playerObject.transform.position = new Vector3(9, 0, 16);
 		player = playerObject.AddComponent<Player>();
+		player.cheats = cheats;
 		playerObject.AddComponent<MoveController>().speed = 3;
 		playerObject.AddComponent<MoveControllerPathfinder>();
 		playerObject.AddComponent<CharacterController>();
@@ -153,7 +159,7 @@ public static partial class MainScene {
 		tools.lithodeCollectSounds = new AudioClip[] { Clip("Lithode") };
 		tools.cantUseToolAudioClip = Clip("Can't use");
 		AddTool<Walk>("Walk", true).tractorModeIcon = Scenes.Blank("Tractor icon");
-		Path path = AddTool<Path>("Path", true);
+		Path path = pathTool = AddTool<Path>("Path", true);
 		path.subtools = new Subtool[] { new Subtool { name = "Dirt", icon = Scenes.Blank("Dirt icon") }, new Subtool { name = "Cobble", icon = Scenes.Blank("Cobble icon") } };
 		path.selectionColor = new Color(0.6f, 0.4f, 0.2f);
 		path.roadEntries = new Vector2[] { new Vector2(9, 19), new Vector2(10, 19) };
@@ -162,7 +168,7 @@ public static partial class MainScene {
 		path.tractorModeIcon = Scenes.Blank("Path tractor icon");
 		path.tractorCursor = Scenes.Blank("Path tractor cursor");
 
-		SunMoon sunMoon = Scenes.Add<SunMoon>("SunMoon");
+		sunMoon = Scenes.Add<SunMoon>("SunMoon");
 		sunMoon.gameObject.AddComponent<AudioSource>();
 		sunMoon.sun = Child("Sun", sunMoon.transform, Vector3.zero).AddComponent<Light>();
 		sunMoon.moon = Child("Moon", sunMoon.transform, Vector3.zero).AddComponent<Light>();
@@ -191,7 +197,10 @@ public static partial class MainScene {
 			lamp.lensFlare = lamp.gameObject.AddComponent<LensFlare>();
 			lamp.lampTime = 19 * 60 * 60;
 		}
+	}
 
+	// Built last, so the load in its Start comes after every other part's Start has set up (the buy menu's stock).
+	static void Saves() {
 		SaveLoad saveLoad = Scenes.Add<SaveLoad>("SaveLoad");
 		saveLoad.version = "1.0";
 		saveLoad.loadOnStart = true;
@@ -199,7 +208,7 @@ public static partial class MainScene {
 		saveLoad.dirtPath.tileType = TileType.DirtPath;
 		saveLoad.cobblePath = Scenes.Add<TiledDecal>("Cobble Path");
 		saveLoad.cobblePath.tileType = TileType.CobblePath;
-		saveLoad.pathTool = path;
+		saveLoad.pathTool = pathTool;
 		saveLoad.saveText = SaveMessage("Save Text", "Game saved");
 		saveLoad.saveIndicator = SaveMessage("Save Indicator", "...");
 		Camera shotCamera = Scenes.Add<Camera>("Screenshot Camera");

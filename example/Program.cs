@@ -12,6 +12,7 @@ public static class Program {
 
 	public static int Main(string[] args) {
 		string data = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".graveyard");
+		MainScene.cheats = args.Contains("--cheats");
 		for (int i = 0; i + 1 < args.Length; i++) {
 			if (args[i] == "--data") {
 				data = args[i + 1];

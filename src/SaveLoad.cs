@@ -158,9 +158,6 @@ public class SaveLoad : MonoBehaviour {
 	
 	public static void LoadGraveyard(string filename) {
 
-		//clear the state of the FuneralScheduler singleton
-		FuneralScheduler.ClearSchedule();
-		
 		XmlReaderSettings settings = new XmlReaderSettings();
 		settings.IgnoreWhitespace = true;
 		settings.CloseInput = true;
@@ -182,6 +179,9 @@ public class SaveLoad : MonoBehaviour {
 						reader.Close();
 						return;
 					}
+					
+					//clear the state of the FuneralScheduler singleton
+					FuneralScheduler.ClearSchedule();
 					
 					if (reader.LocalName == "squares") {
 						Grid.LoadFromXml(reader);
