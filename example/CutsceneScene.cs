@@ -3,6 +3,7 @@ using UnityEngine;
 // The "OpeningCutscene" scene: three frames of story with Mr Jones in the middle one, narrated and subtitled.
 public static class CutsceneScene {
 	public static bool Build() {
+		MainScene.resurrection = true;
 		Scenes.Add<Camera>("Main Camera").tag = "MainCamera";
 		Translations.AddLocalization();
 

@@ -2,6 +2,9 @@ using UnityEngine;
 
 // The graveyard's creatures: a zombie, a ghost, Kranky, and the lithode stream that flies to the player's collector.
 public static partial class MainScene {
+	// Jojo resurrects as a new graveyard opens after the opening cutscene: only then does the soulstream come.
+	public static bool resurrection;
+
 	static partial void Creatures() {
 		AnimationClip idle = new AnimationClip("idle", 1), walk = new AnimationClip("walk", 1), run = new AnimationClip("run", 1);
 
@@ -59,7 +62,10 @@ public static partial class MainScene {
 		effect.lithodeCaps.enabled = effect.lithodeCrystal.enabled = false;
 		effect.soundEffect = Clip("Lithode collected");
 		player.collector = collector.transform;
-
+		if (!resurrection) {
+			return;
+		}
+		resurrection = false;
 		Soulstream stream = Scenes.Add<Soulstream>("Soulstream");
 		stream.transform.position = new Vector3(9, 0, 13);
 		stream.length = 2;

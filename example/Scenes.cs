@@ -8,6 +8,7 @@ public static class Scenes {
 	// Points the game at a data folder (profiles, saves, leaderboards, prefs) and opens the title scene.
 	public static void Start(string dataFolder) {
 		Host.Reset();
+		MainScene.resurrection = false;
 		Directory.CreateDirectory(dataFolder);
 		Host.SetPaths(System.IO.Path.Combine(AppContext.BaseDirectory, "data"), System.IO.Path.GetFullPath(dataFolder));
 		Host.LevelBuilder = Build;

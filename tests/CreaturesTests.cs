@@ -6,8 +6,9 @@ using Xunit;
 
 public class CreaturesTests {
 	// The main scene on a seeded run, past the tutorial's stages; tips only when asked for.
-	static void Open(bool tips = false) {
+	static void Open(bool tips = false, bool resurrection = false) {
 		Scenes.Start(TestData.NewFolder());
+		MainScene.resurrection = resurrection;
 		Host.LoadLevel("Main Scene");
 		UnityEngine.Random.seed = 3;
 		Tutorials.instance.stage = 5;
@@ -138,7 +139,7 @@ public class CreaturesTests {
 
 	[Fact]
 	public void LithodeParticlesReachThePlayerAndEachAddsOneLithode() {
-		Open(true);
+		Open(true, true);
 		ParticleEmitter stream = Get<ParticleEmitter>("Lithode Stream");
 		int total = Player.lithodes + stream.particleCount;
 		Assert.Equal(5, stream.particleCount);
