@@ -78,6 +78,10 @@ public class Player : MonoBehaviour {
 		writer.WriteAttributeString("z", XmlConvert.ToString(transform.position.z));
 		writer.WriteAttributeString("lithodes", XmlConvert.ToString(lithodes));
 		writer.WriteAttributeString("tractor", XmlConvert.ToString(tractor));
+		// The tools' tractor upgrades go with the player: nothing else saves them.
+		if (tools) {
+			tools.SaveToXml(writer);
+		}
 		writer.WriteEndElement();
 	}
 
@@ -87,6 +91,11 @@ public class Player : MonoBehaviour {
 			XmlConvert.ToSingle(reader.GetAttribute("y")), XmlConvert.ToSingle(reader.GetAttribute("z")));
 		lithodes = XmlConvert.ToInt32(reader.GetAttribute("lithodes"));
 		SetTractor(XmlConvert.ToBoolean(reader.GetAttribute("tractor")));
+		bool empty = reader.IsEmptyElement;
 		reader.ReadStartElement("player");
+		if (!empty) {
+			tools.LoadFromXml(reader);
+			reader.ReadEndElement();
+		}
 	}
 }

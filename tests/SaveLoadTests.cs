@@ -152,6 +152,7 @@ public class SaveLoadTests {
 		Player.transform.position = new Vector3(5, 0, 6);
 		Player.lithodes = 7;
 		Player.SwitchToTractor();
+		Tools.instance.tools[0].tractorMode = true;
 		Difficulty.current = 2;
 		EndgameManager.instance.ended = true;
 		TimeManager.instance.timeOfDay = 40000;
