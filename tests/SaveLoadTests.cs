@@ -171,5 +171,6 @@ public class SaveLoadTests {
 		SaveLoad.SaveGraveyard("Yard.xml");
 		Assert.Equal(saved, File.ReadAllText(Saved("Yard.xml")));
 		Assert.Equal(1, SaveLoad.instance.cobblePath.tiles);
+		Assert.True(Tools.instance.tools[0].tractorMode);
 	}
 }
