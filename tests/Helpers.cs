@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -10,5 +11,14 @@ public static class TestData {
 		string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "graveyard-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
 		return dir;
+	}
+
+	// Keeps the main scene's wandering creatures out of a test that isn't about them.
+	public static void StillCreatures() {
+		foreach (GameObject go in Host.SceneObjects) {
+			if (go.GetComponent(typeof(GhostStartStop)) || go.GetComponent(typeof(Zombie)) || go.GetComponent(typeof(Kranky))) {
+				go.active = false;
+			}
+		}
 	}
 }

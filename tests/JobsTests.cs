@@ -12,11 +12,7 @@ public class JobsTests {
 		UnityEngine.Random.seed = 1;
 		Difficulty.current = 0;
 		Tutorials.instance.showTutorials = false;
-		foreach (GameObject go in Host.SceneObjects) {
-			if (go.GetComponent(typeof(GhostStartStop)) || go.GetComponent(typeof(Zombie)) || go.GetComponent(typeof(Kranky))) {
-				go.active = false;
-			}
-		}
+		TestData.StillCreatures();
 		Host.Frame();
 	}
 

@@ -30,11 +30,7 @@ public class SaveLoadTests {
 	static void Reload() {
 		Host.LoadLevel("Main Scene");
 		Tutorials.instance.showTutorials = false;
-		foreach (GameObject go in Host.SceneObjects) {
-			if (go.GetComponent(typeof(GhostStartStop)) || go.GetComponent(typeof(Zombie)) || go.GetComponent(typeof(Kranky))) {
-				go.active = false;
-			}
-		}
+		TestData.StillCreatures();
 		Host.Frame();
 	}
 
