@@ -107,12 +107,17 @@ public class JobManager : MonoBehaviour, ICleanup {
 		return instance.population / instance.populationPerLevel;
 	}
 
-	// An accepted job still without a grave when its days run out gets its funeral all the same.
+	// An accepted job still without a grave when its days run out gets its funeral all the same; an accepted
+	// boss job whose structure is not ready by then fails.
 	public void Cleanup() {
 		foreach (Job job in jobs) {
 			if (job.state == JobState.Accepted && --job.daysLeft <= 0) {
 				FuneralScheduler.ScheduleFuneral(job);
 			}
+		}
+		BossJob boss = CurrentBossJob();
+		if (boss != null && boss.state == BossState.Accepted && --boss.daysLeft <= 0) {
+			boss.Fail();
 		}
 	}
 
@@ -130,6 +135,7 @@ public class JobManager : MonoBehaviour, ICleanup {
 		foreach (BossJob boss in instance.bossJobs) {
 			writer.WriteStartElement("boss");
 			writer.WriteAttributeString("state", boss.state.ToString());
+			writer.WriteAttributeString("daysLeft", XmlConvert.ToString(boss.daysLeft));
 			writer.WriteEndElement();
 		}
 		writer.WriteEndElement();
@@ -155,6 +161,7 @@ public class JobManager : MonoBehaviour, ICleanup {
 			reader.Read();
 		}
 		for (int i = 0; reader.LocalName == "boss"; i++) {
+			instance.bossJobs[i].daysLeft = XmlConvert.ToInt32(reader.GetAttribute("daysLeft"));
 			instance.bossJobs[i].LoadState((BossState)System.Enum.Parse(typeof(BossState), reader.GetAttribute("state")));
 			reader.ReadStartElement("boss");
 		}

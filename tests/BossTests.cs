@@ -108,6 +108,20 @@ public class BossTests {
 		Assert.Equal(population + burials, JobManager.instance.population);
 	}
 
+	[Fact]
+	public void AnAcceptedBossJobFailsWhenItsDaysRunOut() {
+		BossJob job = Open();
+		job.Accept();
+		job.daysLeft = 2;
+		TimeManager.DayEnd();
+		Assert.Equal((BossState.Accepted, 1), (job.state, job.daysLeft));
+		job = Open(false);
+		Assert.Equal(1, job.daysLeft);
+		TimeManager.DayEnd();
+		Assert.Equal(BossState.Failed, job.state);
+		Assert.False(job.showInJobQueue);
+	}
+
 	[Theory]
 	[InlineData(BossState.Accepted, 9, false)]
 	[InlineData(BossState.Accepted, 10, true)]
