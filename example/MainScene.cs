@@ -156,6 +156,7 @@ public static partial class MainScene {
 		tools.dayString = "Day";
 		tools.clockTextStyle = new GUIStyle { name = "clock" };
 		tools.lithodeAudioPlayer = audio;
+		tools.lithodeIndic = Scenes.Blank("Lithodes");
 		tools.lithodeCollectSounds = new AudioClip[] { Clip("Lithode") };
 		tools.cantUseToolAudioClip = Clip("Can't use");
 		AddTool<Walk>("Walk", true).tractorModeIcon = Scenes.Blank("Tractor icon");

@@ -245,6 +245,12 @@ public class Tools : MonoBehaviour, ICursorOccluding, IMouseMover {
         GUI.Label(new Rect(absToolbarOcclusionGap.x + dayOffset.x, absToolbarOcclusionGap.y + dayOffset.y, dayOffset.width, dayOffset.height),
                   Localization.Translate(dayString) + " " + TimeManager.instance.day + " " + (minutes / 60).ToString("00") + ":" + (minutes % 60).ToString("00"),
                   clockTextStyle);
+        // The cash register and the lithode display sit at their offsets from the toolbar gap.
+        GUI.Label(new Rect(absToolbarOcclusionGap.x + cashOffset.x, absToolbarOcclusionGap.y + cashOffset.y, 150, 24),
+                  Localization.Cash(JobManager.instance.money), cashRegisterStyle);
+        Rect lithodeRect = new Rect(absToolbarOcclusionGap.x + lithodeOffset.x, absToolbarOcclusionGap.y + lithodeOffset.y, 24, 24);
+        GUI.Label(lithodeRect, lithodeIndic);
+        GUI.Label(new Rect(lithodeRect.xMax, lithodeRect.y, 60, 24), Player.lithodes.ToString(), lithodeTextStyle);
         if (!InterfaceStates.AllowedAction(InterfaceAction.SHOWGAMEGUI)) {
             return;
         }

@@ -151,6 +151,8 @@ public class CreaturesTests {
 			Assert.Equal(total, Player.lithodes + stream.particleCount);
 		}
 		Assert.Equal(0, stream.particleCount);
+		List<string> screen = HostInput.Transcript;
+		Assert.Equal(total.ToString(), screen[screen.IndexOf("[image: Lithodes]") + 1]);
 		Host.Wait(10);
 		Assert.Null(GameObject.Find("Soulstream"));
 	}
