@@ -96,7 +96,7 @@ public class JobsTests {
 		Assert.Equal(600, JobManager.instance.money);
 		Assert.Equal(JobState.Finished, job.state);
 		Assert.Null(GameObject.Find("Old car(Clone)"));
-		Assert.Empty(Host.SceneObjects.Where(g => g.name == "Funeralgoer(Clone)"));
+		Assert.DoesNotContain(Host.SceneObjects, g => g.name == "Funeralgoer(Clone)");
 	}
 
 	[Theory]
