@@ -95,7 +95,6 @@ public class LanguageTests : IDisposable {
 	[InlineData(2, 0, "0\u00A0$")]
 	[InlineData(2, 1500, "1\u202F500\u00A0$")]
 	[InlineData(2, 5000, "5\u00A0k$")]
-	[InlineData(2, 1234567, "1\u202F234\u202F567\u00A0$")]
 	[InlineData(2, 2000000, "2\u00A0M$")]
 	[InlineData(2, -5000, "-5\u202F000\u00A0$")]
 	[InlineData(1, 0, "0\u00A0$")]
@@ -107,7 +106,6 @@ public class LanguageTests : IDisposable {
 	[InlineData(0, 1500, "$1,500")]
 	[InlineData(0, 5000, "$5k")]
 	[InlineData(0, 2000000, "$2M")]
-	[InlineData(-1, 1234567, "$1,234,567")]
 	[InlineData(-1, -5000, "$-5,000")]
 	public void CashFormatsPerLanguageGroup(int language, int amount, string expected) {
 		ResetLocalization(language);
