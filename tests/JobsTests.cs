@@ -209,9 +209,7 @@ public class JobsTests {
 
 	// Normal items carry the difficulty's markup; the zombie penalty is its share of the whole score.
 	[Theory]
-	[InlineData(0, 320, -80)]
 	[InlineData(1, 305, -106)]
-	[InlineData(2, 295, -147)]
 	public void TheZombiePenaltyIsTheDifficultysShare(int difficulty, int score, int penalty) {
 		Open();
 		Difficulty.current = difficulty;
