@@ -31,6 +31,10 @@ namespace UnityEngine {
 			m_parent = value;
 			if ((object)value != null) {
 				value.children.Add(this);
+				// A child of a prefab is part of that asset, out of the scene.
+				if (value.gameObject.isPrefab && !gameObject.isPrefab) {
+					Host.MakePrefab(gameObject);
+				}
 			}
 		}
 
