@@ -142,13 +142,7 @@ public class EffectsTests {
 
 	[Fact]
 	public void TheMainScenesFenceGateAndTreesFollowTheLevelAndTheMouseAndHeadstoneFencesRise() {
-		Scenes.Start(TestData.NewFolder());
-		Profile.Create("Ann");
-		Profile.CreateGraveyard("Yard");
-		Profile.currentGraveyard = "Yard";
-		Host.LoadLevel("Main Scene");
-		Tutorials.instance.showTutorials = false;
-		Host.Frame();
+		TestData.OpenNewGraveyard(false);
 		GameObject[] pieces = ((Fence)LevelUpdater.levelUpdaters.Single(u => u is Fence)).levelFences;
 		Func<int, int, string> square = (x, y) => Grid.GetSquare(new IntVector2(x, y)).type.fullName;
 		Func<bool[]> shown = () => Array.ConvertAll(pieces, p => p.active);

@@ -13,6 +13,17 @@ public static class TestData {
 		return dir;
 	}
 
+	// The main scene on a new graveyard of a new profile; tutorials off unless asked for.
+	public static void OpenNewGraveyard(bool tutorials) {
+		Scenes.Start(NewFolder());
+		Profile.Create("Ann");
+		Profile.CreateGraveyard("Yard");
+		Profile.currentGraveyard = "Yard";
+		Host.LoadLevel("Main Scene");
+		Tutorials.instance.showTutorials = tutorials;
+		Host.Frame();
+	}
+
 	// Keeps the main scene's wandering creatures out of a test that isn't about them.
 	public static void StillCreatures() {
 		foreach (GameObject go in Host.SceneObjects) {

@@ -7,15 +7,8 @@ using Xunit;
 public class MainSceneTests {
 	const string FirstTip = "Welcome to your graveyard! Click the ground to walk to the marked spot.";
 
-	// The main scene on a new graveyard of a new profile; tutorials off unless asked for.
 	static void Open(bool tutorials = false) {
-		Scenes.Start(TestData.NewFolder());
-		Profile.Create("Ann");
-		Profile.CreateGraveyard("Yard");
-		Profile.currentGraveyard = "Yard";
-		Host.LoadLevel("Main Scene");
-		Tutorials.instance.showTutorials = tutorials;
-		Host.Frame();
+		TestData.OpenNewGraveyard(tutorials);
 	}
 
 	// Square (x, y) is at (208 + 32x, 688 - 32y) on screen.
