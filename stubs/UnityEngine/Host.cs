@@ -141,9 +141,11 @@ namespace UnityEngine {
 			StepCoroutines();
 			Call(live, "LateUpdate");
 			foreach (Component c in live) {
-				Renderer r = c.gameObject.renderer;
-				if (c is MonoBehaviour && c.started && Live(c) && (object)r != null && r.enabled) {
-					Invoke(c, "OnWillRenderObject", null);
+				if (c is MonoBehaviour && FindMethod(c.GetType(), "OnWillRenderObject") != null && c.started && Live(c)) {
+					Renderer r = c.gameObject.renderer;
+					if ((object)r != null && r.enabled) {
+						Invoke(c, "OnWillRenderObject", null);
+					}
 				}
 			}
 			HostInput.BeginGUI();
