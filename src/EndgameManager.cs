@@ -22,6 +22,8 @@ public class EndgameManager : MonoBehaviour {
 		ended = true;
 		Leaderboards2.RecordScore(Profile.CurrentProfile, Profile.currentGraveyard, TimeManager.instance.day, JobManager.instance.money, Difficulty.current);
 		Fireworks.CreateShow(fireworks);
+		// Saved before the end menu shows, so returning to the graveyard reopens it past its end.
+		SaveLoad.SaveGraveyard(Profile.currentGraveyard + ".xml");
 		Instantiate(endGameMenu);
 		TimeManager.Pause();
 	}

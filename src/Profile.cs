@@ -25,7 +25,7 @@ public static class Profile {
 	}
 
 	public static string Create(string name) {
-		if (Exists(name)) return string.Format("A profile with name {0} already exists.", name);
+		if (Exists(name)) return string.Format(Localization.Translate("A profile with name {0} already exists."), name);
 		Directory.CreateDirectory(Folder(name));
 		Load(name);
 		return "";
@@ -102,7 +102,12 @@ public static class Profile {
 		return list;
 	}
 
-	static void ReadGamestate(string file, GraveyardInfo info) {
+	// Whether the graveyard's file holds a game state: a new graveyard's is a copy of the starting map.
+	public static bool HasGamestate(string graveyard) {
+		return ReadGamestate(saveDirectoryPrefix + graveyard + ".xml", new GraveyardInfo());
+	}
+
+	static bool ReadGamestate(string file, GraveyardInfo info) {
 		XmlReaderSettings settings = new XmlReaderSettings();
 		settings.IgnoreWhitespace = true;
 		settings.CloseInput = true;
@@ -125,6 +130,7 @@ public static class Profile {
 		catch (Exception e) {
 			Debug.LogError("Could not read graveyard " + file + ": " + e.Message);
 		}
+		return inGamestate;
 	}
 
 	static float Number(string s) {

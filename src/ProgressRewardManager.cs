@@ -1,9 +1,10 @@
 using UnityEngine;
+using System.Collections.Generic;
 using System.Xml;
 
 // The prizes a completed boss job reveals. Revealed prizes stay on offer, and each AllowOnePrize lets the player
-// take one of them in a small window: a prize enables a tool, or gives it its tractor mode. Only what is revealed
-// and whether one may be taken are saved; a taken prize's effect lives in Tools.
+// take one of them in a small window: a prize enables a tool, or gives it its tractor mode. What is revealed,
+// whether one may be taken and the prizes taken are saved; a load gives the taken prizes again.
 public class ProgressRewardManager : MonoBehaviour {
 	[System.Serializable]
 	public class Prize {
@@ -18,6 +19,7 @@ public class ProgressRewardManager : MonoBehaviour {
 	public string takeString = "Take";
 	int revealed;
 	bool allowed;
+	List<int> taken = new List<int>();
 
 	void Awake() {
 		instance = this;
@@ -43,22 +45,32 @@ public class ProgressRewardManager : MonoBehaviour {
 			GUILayout.Label(Localization.Translate(prizes[i].name));
 			if (GUILayout.Button(Localization.Translate(takeString))) {
 				allowed = false;
-				Tools.instance.EnableTool(prizes[i].tool);
-				foreach (Tool tool in Tools.instance.tools) {
-					if (tool.name == prizes[i].tool) {
-						tool.tractorMode |= prizes[i].tractorMode;
-					}
-				}
+				Take(i);
 			}
 			GUILayout.EndHorizontal();
 		}
 		GUILayout.EndArea();
 	}
 
+	void Take(int i) {
+		taken.Add(i);
+		Tools.instance.EnableTool(prizes[i].tool);
+		foreach (Tool tool in Tools.instance.tools) {
+			if (tool.name == prizes[i].tool) {
+				tool.tractorMode |= prizes[i].tractorMode;
+			}
+		}
+	}
+
 	public static void SaveToXml(XmlWriter writer) {
 		writer.WriteStartElement("prizes");
 		writer.WriteAttributeString("revealed", XmlConvert.ToString(instance.revealed));
 		writer.WriteAttributeString("allowed", XmlConvert.ToString(instance.allowed));
+		foreach (int i in instance.taken) {
+			writer.WriteStartElement("taken");
+			writer.WriteAttributeString("name", instance.prizes[i].name);
+			writer.WriteEndElement();
+		}
 		writer.WriteEndElement();
 	}
 
@@ -66,6 +78,16 @@ public class ProgressRewardManager : MonoBehaviour {
 	public static void LoadFromXml(XmlReader reader) {
 		instance.revealed = XmlConvert.ToInt32(reader.GetAttribute("revealed"));
 		instance.allowed = XmlConvert.ToBoolean(reader.GetAttribute("allowed"));
+		instance.taken.Clear();
+		bool empty = reader.IsEmptyElement;
 		reader.ReadStartElement("prizes");
+		if (empty) {
+			return;
+		}
+		while (reader.LocalName == "taken") {
+			instance.Take(System.Array.FindIndex(instance.prizes, p => p.name == reader.GetAttribute("name")));
+			reader.ReadStartElement("taken");
+		}
+		reader.ReadEndElement();
 	}
 }

@@ -177,6 +177,7 @@ public class SaveLoad : MonoBehaviour {
 					if (versionLoaded != instance.version) {
 						Debug.LogError("Could not load, save file is version " +versionLoaded +". This loads version "+instance.version);
 						reader.Close();
+						Application.LoadLevel("Loader");
 						return;
 					}
 					

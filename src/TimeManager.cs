@@ -18,6 +18,7 @@ public class TimeManager : MonoBehaviour {
 
 	// Pause and UnPause nest; an UnPause with nothing paused does nothing.
 	static int pauses;
+	bool opened;
 	static List<ICleanup> cleanups = new List<ICleanup>();
 
 	void Awake() {
@@ -30,6 +31,14 @@ public class TimeManager : MonoBehaviour {
 	}
 
 	void Update() {
+		// A graveyard opened from a file with no game state is saved once at once, so the graveyard list and the
+		// next start show its day, cash, reputation and picked difficulty.
+		if (!opened) {
+			opened = true;
+			if (!Profile.HasGamestate(Profile.currentGraveyard)) {
+				SaveLoad.SaveGraveyard(Profile.currentGraveyard + ".xml");
+			}
+		}
 		if (Paused) {
 			return;
 		}

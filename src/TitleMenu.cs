@@ -694,7 +694,7 @@ public class TitleMenu : MonoBehaviour {
 		GUILayout.FlexibleSpace();
 		GUILayout.BeginHorizontal();
 		if(GUILayout.Button(Localization.Translate(cancelString))) {
-			mode = MenuMode.ChooseProfile;
+			SwitchToMode(MenuMode.ChooseProfile);
 		}
 		GUILayout.FlexibleSpace();
 		if(GUILayout.Button("Quitter")) {

@@ -81,6 +81,8 @@ public class BossTests {
 		// The leaving hearse cleaned up at the day's end brings no second funeral.
 		TimeManager.DayEnd();
 		Assert.False(FuneralScheduler.bossFuneralScheduled);
+		Open(false);
+		Assert.True(Shows("[Paving]"));
 	}
 
 	// An unlocked job's funeral buries the boss; one sent again after the burial only brings the NPC back.

@@ -172,6 +172,7 @@ public class JobsTests {
 		Assert.Contains("[View Local Leaderboards]", HostInput.Transcript);
 		Assert.True(TimeManager.Paused);
 		Assert.Contains("playerName=\"default\"", File.ReadAllText(Application.persistentDataPath + "/endgameRecords.xml"));
+		Assert.Contains("<endgame ended=\"true\" />", File.ReadAllText(Profile.saveDirectoryPrefix + "default.xml"));
 	}
 
 	[Fact]

@@ -40,7 +40,8 @@ public class LanguageTests : IDisposable {
 
 	[Fact]
 	public void FrenchTitleScreenIsTranslatedShowsFrenchCashAndAsksBeforeQuitting() {
-		Start(2, "keys.txt", "Select Profile\nQuit to desktop\nCash", "2.txt", "Choisir un profil\nQuitter le jeu\nArgent");
+		Start(2, "keys.txt", "Select Profile\nQuit to desktop\nCash\nA profile with name {0} already exists.",
+			"2.txt", "Choisir un profil\nQuitter le jeu\nArgent\nUn profil nommé {0} existe déjà.");
 		Host.Wait(4f);
 		HostInput.ClickAt(500, 400);
 		Host.Frames(3);
@@ -51,10 +52,19 @@ public class LanguageTests : IDisposable {
 		Assert.Contains("Argent", HostInput.Transcript);
 		Assert.Contains("1\u202F500\u00A0$", HostInput.Transcript);
 
+		Assert.Equal("Un profil nommé Bob existe déjà.", Profile.Create("Bob"));
+
 		HostInput.Click("Quitter le jeu");
 		Host.Frames(3);
 		Assert.Contains("Êtes-vous sur de vouloir quitter le jeu\u00A0?", HostInput.Transcript);
 		Assert.False(Host.QuitRequested);
+		// Cancelled with no profile left, the dialog goes on to profile naming.
+		Directory.Delete(Profile.saveDirectoryPrefix, true);
+		HostInput.Click("XX");
+		Host.Frames(3);
+		Assert.Contains("[text: ]", HostInput.Transcript);
+		HostInput.Click("Quitter le jeu");
+		Host.Frames(3);
 		HostInput.Click("Quitter");
 		Host.Frame();
 		Assert.True(Host.QuitRequested);

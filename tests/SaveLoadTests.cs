@@ -83,20 +83,22 @@ public class SaveLoadTests {
 		Assert.Equal(JobState.FuneralStart, job.state);
 	}
 
+	// Opened, or loaded from the cheat menu, a refused save is left as it was and the player is back on the title screen.
 	[Theory]
-	[InlineData("version=\"0.9\"", "0.9")]
-	[InlineData("", "")]
-	public void ASaveOfAnotherVersionIsRefusedAndTheSceneStays(string attribute, string version) {
-		Open(Hand);
-		Job job = JobManager.instance.jobs.Single();
-		FuneralScheduler.ScheduleFuneral(job);
-		File.WriteAllText(Saved("Old.xml"), Hand.Replace("version=\"1.0\"", attribute).Replace("day=\"3\"", "day=\"9\""));
-		SaveLoad.SaveGraveyard("Before.xml");
-		SaveLoad.LoadGraveyard("Old.xml");
-		SaveLoad.SaveGraveyard("After.xml");
+	[InlineData("version=\"0.9\"", "0.9", false)]
+	[InlineData("", "", true)]
+	public void ASaveOfAnotherVersionIsRefusedAndLeftAsItWas(string attribute, string version, bool fromCheatMenu) {
+		string old = Hand.Replace("version=\"1.0\"", attribute);
+		Open(fromCheatMenu ? Hand : old);
+		if (fromCheatMenu) {
+			File.WriteAllText(Saved("Yard.xml"), old);
+			TimeManager.mapToLoad = "Yard.xml";
+			TimeManager.DayEnd();
+			Host.Frame();
+		}
 		Assert.Contains("error: Could not load, save file is version " + version + ". This loads version 1.0", Host.LogLines);
-		Assert.Equal(File.ReadAllText(Saved("Before.xml")), File.ReadAllText(Saved("After.xml")));
-		Assert.Contains(job, FuneralScheduler.scheduled);
+		Assert.Equal("Loader", Application.loadedLevelName);
+		Assert.Equal(old, File.ReadAllText(Saved("Yard.xml")));
 	}
 
 	[Fact]
@@ -133,9 +135,8 @@ public class SaveLoadTests {
 		Difficulty.loadScreenDifficulty = 1;
 		Reload();
 		Assert.Equal(("default", "default"), (Profile.CurrentProfile, Profile.currentGraveyard));
-		Assert.Equal(File.ReadAllText(Application.dataPath + "/startingMap.xml"), File.ReadAllText(Saved("default.xml")));
 		Assert.Equal("Caretaker", Sq(15, 12).type.fullName);
-		TimeManager.DayEnd();
+		// A graveyard opened from a file with no game state is saved at once.
 		Assert.Contains("<difficulty value=\"1\" />", File.ReadAllText(Saved("default.xml")));
 	}
 

@@ -169,6 +169,7 @@ public class TitleScreenTests {
 		QualitySettings.SetQualityLevel(0);
 		string folder = Open("Bob");
 		Click("Options");
+		Assert.True(Shows("[x] Fullscreen"));
 		Select("30 %");
 		Click("Mute", "Music", "Fullscreen");
 		Select("1280x720");
@@ -176,7 +177,7 @@ public class TitleScreenTests {
 		Select("Best");
 		Click("Back");
 		Assert.Equal(1280, Screen.width);
-		Assert.True(Screen.fullScreen);
+		Assert.False(Screen.fullScreen);
 
 		Reopen(folder);
 		Click("Options");
@@ -185,7 +186,7 @@ public class TitleScreenTests {
 		Assert.Single(Lines(l => l.Contains("*Best*")));
 		Assert.Equal(0f, AudioListener.volume);
 		Assert.False(AudioSettings.musicEnabled);
-		Assert.Equal(1, PlayerPrefs.GetInt("Fullscreen"));
+		Assert.Equal(0, PlayerPrefs.GetInt("Fullscreen"));
 		Assert.Equal(2, PlayerPrefs.GetInt("Resolution"));
 	}
 

@@ -89,7 +89,7 @@ namespace UnityEngine {
 			Transcript.Clear();
 			GUI.skin = null;
 			GUI.color = GUI.contentColor = GUI.backgroundColor = Color.white;
-			Screen.SetResolution(1024, 768, false);
+			Screen.SetResolution(1024, 768, true);
 			Screen.showCursor = true;
 		}
 
