@@ -27,7 +27,8 @@ public static partial class MainScene {
 		jobManager.bossFuneral.funeralgoer = jobManager.funeral.funeralgoer;
 
 		jobScheduler.roads[4] = Road("Boss road", 15);
-		jobScheduler.spots[4] = new IntVector2(16, 19);
+		// The square to the hearse's right is blocked: the heir and the widow get out in front of it.
+		jobScheduler.spots[4] = new IntVector2(15, 18);
 		jobScheduler.npcs[4] = Visitor<BossJobNPC>("Baron's heir", DrivewayIcon.Boss, "");
 		BossJobNPC heir = jobScheduler.npcs[4].prefab.GetComponent<BossJobNPC>();
 		heir.secondsToHoverViewOnBossGrave = 3;
@@ -36,7 +37,7 @@ public static partial class MainScene {
 		jobScheduler.bossFuneralNPC = Visitor<BossFuneralNPC>("Baron's widow", DrivewayIcon.Boss, "");
 
 		ProgressRewardManager rewards = Scenes.Add<ProgressRewardManager>("Progress Rewards");
-		Path path = (Path)toolList.Find(t => t.fullName == "Path"), paving = AddTool<Path>("Paving", false);
+		Path path = (Path)toolList.Find(t => t.fullName == "Path"), paving = AddTool<Path>("Paving", false, 200);
 		paving.subtools = path.subtools;
 		paving.roadEntries = path.roadEntries;
 		rewards.prizes = new ProgressRewardManager.Prize[] {

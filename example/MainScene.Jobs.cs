@@ -73,9 +73,6 @@ public static partial class MainScene {
 		endgame.endGameMenu = Host.Prefab("End Game Menu").AddComponent<EndGameMenu>();
 		endgame.endGameMenu.graveyardGUI = skin;
 		endgame.endGameMenu.delay = 1;
-		Fireworks firework = Host.Prefab("Firework").AddComponent<Fireworks>();
-		firework.GetComponent<GUIAnimation>().frames = new Texture[] { Scenes.Blank("Firework 1"), Scenes.Blank("Firework 2") };
-		setup.firework = firework.gameObject;
 	}
 
 	static JobTypeDef Prices(int lower, int upper) {

@@ -49,10 +49,13 @@ public static partial class MainScene {
 		return type;
 	}
 
-	// A tool on the player, picked by key (its place in the list) and by its toolbar button.
-	public static T AddTool<T>(string name, bool enabled) where T : Tool {
+	// A tool on the player, picked by key (its place in the list) and by its toolbar button; the player owns one of
+	// each tool on the toolbar from the start, and the delivery van sells more at the cost.
+	public static T AddTool<T>(string name, bool enabled, int cost) where T : Tool {
 		T tool = Child(name, tools.transform, tools.transform.position).AddComponent<T>();
 		tool.fullName = name;
+		tool.startsWith = enabled;
+		tool.cost = cost;
 		tool.cursor = Scenes.Blank(name + " cursor");
 		tool.subtools = new Subtool[] { new Subtool { name = name, icon = Scenes.Blank(name + " icon") } };
 		toolList.Add(tool);
@@ -139,6 +142,7 @@ public static partial class MainScene {
 			tutorials.tips[i] = new Tutorials.Tip { name = tips[2 * i], text = tips[2 * i + 1] };
 		}
 		new GameObject("WalkTarget").transform.position = new Vector3(9, 0, 12);
+		Scenes.Add<ScreenspaceIndicatorManager>("Screenspace Indicators").indicator = Scenes.Blank("Indicator");
 
 		GameObject playerObject = new GameObject("Player");
 		playerObject.tag = "Player";
@@ -157,15 +161,15 @@ public static partial class MainScene {
 		tools.clockTextStyle = new GUIStyle { name = "clock" };
 		tools.lithodeAudioPlayer = audio;
 		tools.lithodeIndic = Scenes.Blank("Lithodes");
+		tools.lithodeGlow = Scenes.Blank("Lithode glow");
+		tools.lithodeGlowRect = new Rect(-4, -4, 32, 32);
 		tools.lithodeCollectSounds = new AudioClip[] { Clip("Lithode") };
 		tools.cantUseToolAudioClip = Clip("Can't use");
-		AddTool<Walk>("Walk", true).tractorModeIcon = Scenes.Blank("Tractor icon");
-		Path path = pathTool = AddTool<Path>("Path", true);
+		AddTool<Walk>("Walk", true, 50).tractorModeIcon = Scenes.Blank("Tractor icon");
+		Path path = pathTool = AddTool<Path>("Path", true, 100);
 		path.subtools = new Subtool[] { new Subtool { name = "Dirt", icon = Scenes.Blank("Dirt icon") }, new Subtool { name = "Cobble", icon = Scenes.Blank("Cobble icon") } };
 		path.selectionColor = new Color(0.6f, 0.4f, 0.2f);
 		path.roadEntries = new Vector2[] { new Vector2(9, 19), new Vector2(10, 19) };
-		// The example's graveyard owns the path tool's tractor upgrade, so Walk can toggle the tractor.
-		path.tractorMode = true;
 		path.tractorModeIcon = Scenes.Blank("Path tractor icon");
 		path.tractorCursor = Scenes.Blank("Path tractor cursor");
 
@@ -183,7 +187,8 @@ public static partial class MainScene {
 		sunMoon.nightSound = Clip("Night ambience");
 		sunMoon.maxVolume = 1;
 
-		// The clock is rendered apart from the graveyard, into the toolbar's clock picture.
+		// The clock model, away from the graveyard: its hour hand turns with the time of day, its face shows the sun by
+		// day and the moon by night.
 		ClockHands clock = Scenes.Add<ClockHands>("Clock");
 		clock.transform.position = new Vector3(100, 0, 100);
 		clock.clockface = clock.gameObject.AddComponent<MeshRenderer>();

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The delivery van's shop: a window listing what Stock holds, owned and available, with a Buy button for
-/// each thing there is still some of and money enough for.
+/// The delivery van's shop: a window listing what Stock holds of the tools on the player's toolbar, owned and
+/// available, with a Buy button for each thing there is still some of and money enough for.
 /// </summary>
 public class BuyMenu : MonoBehaviour {
 	public static BuyMenu instance;
@@ -45,6 +45,10 @@ public class BuyMenu : MonoBehaviour {
 		foreach (KeyValuePair<IStockable, StockEntry> pair in Stock.stock) {
 			IStockable item = pair.Key;
 			StockEntry entry = pair.Value;
+			int tool = System.Array.IndexOf(Player.tools.tools, item);
+			if (tool >= 0 && !Player.tools.enabledTools[tool]) {
+				continue;
+			}
 			GUILayout.BeginHorizontal();
 			GUILayout.Label(Localization.Translate(item.FullName) + " " + Localization.Cash(item.Cost));
 			GUILayout.Label(string.Format(Localization.Translate(stockString), entry.owned, entry.available));

@@ -122,6 +122,13 @@ public class Tools : MonoBehaviour, ICursorOccluding, IMouseMover {
     private Plane worldPlane = new Plane(Vector3.up, Vector3.zero);
     
     void Update() {
+        // The lithode flash runs out with the game's time, and the pickup sound's pitch goes back to 1.
+        if (lithodeFlashTimer > 0) {
+            lithodeFlashTimer -= Time.deltaTime;
+            if (lithodeFlashTimer <= 0) {
+                lithodeAudioPlayer.pitch = lithodePitch = 1.0f;
+            }
+        }
         // If the tutorial forbids the current tool, fall back to tool 0 with its first subtool.
         if (!Tutorials.AllowedToPickTool(tools[currentTool].ShortName)) {
             this.SwitchTool(0,0);
@@ -193,7 +200,7 @@ public class Tools : MonoBehaviour, ICursorOccluding, IMouseMover {
         //Key tool switches
         for (int i = 0; i < tools.Length; i++) {
             // Key "1" selects tools[0]; from the tenth tool on the string has two characters.
-            if (Input.GetKeyDown((i + 1).ToString()) && (Tutorials.AllowedToPickTool(tools[i].name))) {
+            if (enabledTools[i] && Input.GetKeyDown((i + 1).ToString()) && (Tutorials.AllowedToPickTool(tools[i].name))) {
                 SwitchTool(i, tools[i].SubtoolIndex);
             }
         }
@@ -202,7 +209,7 @@ public class Tools : MonoBehaviour, ICursorOccluding, IMouseMover {
 
     public static void FlashLithode() {
         lithodeFlashTimer = 1.0f;
-        // Pitch rises by lithodePitchIncrease on every flash, and nothing shown here resets it.
+        // Pitch rises by lithodePitchIncrease on every flash while the flash runs; Update puts it back at 1 when it runs out.
         lithodePitch += instance.lithodePitchIncrease;
         instance.lithodeAudioPlayer.pitch = lithodePitch;
         instance.lithodeAudioPlayer.PlayOneShot(instance.lithodeCollectSounds[Randomx.Index(instance.lithodeCollectSounds)]);
@@ -249,6 +256,10 @@ public class Tools : MonoBehaviour, ICursorOccluding, IMouseMover {
         GUI.Label(new Rect(absToolbarOcclusionGap.x + cashOffset.x, absToolbarOcclusionGap.y + cashOffset.y, 150, 24),
                   Localization.Cash(JobManager.instance.money), cashRegisterStyle);
         Rect lithodeRect = new Rect(absToolbarOcclusionGap.x + lithodeOffset.x, absToolbarOcclusionGap.y + lithodeOffset.y, 24, 24);
+        // While a lithode flash runs, its glow is drawn under the lithode display, at lithodeGlowRect from it.
+        if (lithodeFlashTimer > 0) {
+            GUI.Label(new Rect(lithodeRect.x + lithodeGlowRect.x, lithodeRect.y + lithodeGlowRect.y, lithodeGlowRect.width, lithodeGlowRect.height), lithodeGlow);
+        }
         GUI.Label(lithodeRect, lithodeIndic);
         GUI.Label(new Rect(lithodeRect.xMax, lithodeRect.y, 60, 24), Player.lithodes.ToString(), lithodeTextStyle);
         if (!InterfaceStates.AllowedAction(InterfaceAction.SHOWGAMEGUI)) {

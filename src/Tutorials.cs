@@ -31,12 +31,19 @@ public class Tutorials : MonoBehaviour {
 	public bool showingTip;
 	string tipText;
 	List<string> shownTips = new List<string>();
+	// Tips asked for while another was showing, in order; Update shows each once the one before it is dismissed.
+	List<string> waitingTips = new List<string>();
 
 	void Awake() {
 		instance = this;
 	}
 
 	void Update() {
+		if (!showingTip && waitingTips.Count > 0) {
+			string next = waitingTips[0];
+			waitingTips.RemoveAt(0);
+			ShowTip(next);
+		}
 		if (!ShowTutorials()) {
 			return;
 		}
@@ -56,8 +63,8 @@ public class Tutorials : MonoBehaviour {
 			return;
 		}
 		GUILayout.BeginArea(tipRect);
-		GUILayout.Label(tipText);
-		if (GUILayout.Button("Ok")) {
+		GUILayout.Label(Localization.Translate(tipText));
+		if (GUILayout.Button(Localization.Translate("Ok"))) {
 			DeactivatePopup();
 		}
 		GUILayout.EndArea();
@@ -86,13 +93,20 @@ public class Tutorials : MonoBehaviour {
 		}
 	}
 
-	// Shows the tip of that name once per graveyard, unless tips are off or another tip is showing; true when shown now.
+	// Shows the tip of that name once per graveyard, unless tips are off; while another tip is showing it waits for
+	// that one's Ok. True when shown now.
 	public static bool ShowTip(string key) {
-		if (!instance || !instance.showTutorials || instance.showingTip || instance.shownTips.Contains(key)) {
+		if (!instance || !instance.showTutorials || instance.shownTips.Contains(key)) {
 			return false;
 		}
 		foreach (Tip tip in instance.tips) {
 			if (tip.name == key) {
+				if (instance.showingTip) {
+					if (!instance.waitingTips.Contains(key)) {
+						instance.waitingTips.Add(key);
+					}
+					return false;
+				}
 				instance.shownTips.Add(key);
 				instance.tipText = tip.text;
 				instance.showingTip = true;

@@ -46,6 +46,7 @@ public class BossTests {
 		Host.Wait(1.5f);
 		Assert.Equal(BossState.Accepted, job.state);
 		Assert.Null(GameObject.Find("Baron's heir(Clone)"));
+		Assert.Same(Grid.blockingType, Grid.GetSquare(new IntVector2(16, 19)).type);
 		Assert.Contains("[image: Prizes]", HostInput.Transcript);
 		Assert.Equal(job.structure.viewingLocation, Camera.main.transform.position);
 		Host.Wait(4);

@@ -153,8 +153,13 @@ public class CreaturesTests {
 		Assert.Equal(0, stream.particleCount);
 		List<string> screen = HostInput.Transcript;
 		Assert.Equal(total.ToString(), screen[screen.IndexOf("[image: Lithodes]") + 1]);
+		// Each pickup flashes the glow and raises the pitch until the flash runs out.
+		Assert.Contains("[image: Lithode glow]", screen);
+		Assert.True(Tools.instance.lithodeAudioPlayer.pitch > 1);
 		Host.Wait(10);
 		Assert.Null(GameObject.Find("Soulstream"));
+		Assert.DoesNotContain("[image: Lithode glow]", HostInput.Transcript);
+		Assert.Equal(1, Tools.instance.lithodeAudioPlayer.pitch);
 	}
 
 	[Fact]

@@ -23,6 +23,7 @@ public class CutsceneTests {
 		OpeningCutsceneCoroutines co = (OpeningCutsceneCoroutines)cutscene.coroutines;
 		Until(0.5f);
 		Assert.True(cutscene.playing);
+		Assert.True(co.audioSource.isPlaying);
 		Assert.Equal("Frame gates", cutscene.curFrame.texture.name);
 		Assert.InRange(cutscene.curFrame.color.a, 0.1f, 0.4f);
 		Until(3f);

@@ -159,10 +159,16 @@ public class JobsTests {
 		EndgameManager.instance.goalPopulation = 0;
 		Until(() => Shows("[Mayor's car icon]"));
 		HostInput.Click("Delivery van icon");
-		Until(() => HostInput.Transcript.Contains("Owned: 0, available: 10"));
+		// The tools on the toolbar, one of each owned from the start; Paving is not won yet.
+		Until(() => HostInput.Transcript.Contains("Owned: 1, available: 10"));
+		Assert.Equal(new[] { "Walk $50", "Path $100" }, HostInput.Transcript.Where(l => l.Contains(" $")));
 		HostInput.Click("Buy #2");
 		Host.Frames(2);
-		Assert.Contains("Owned: 1, available: 9", HostInput.Transcript);
+		Assert.Contains("Owned: 2, available: 9", HostInput.Transcript);
+		Assert.Equal(400, JobManager.instance.money);
+		JobManager.instance.money = 60;
+		Host.Frames(2);
+		Assert.Single(HostInput.Transcript, "[Buy]");
 		HostInput.Click("Close");
 		Host.Frame();
 		HostInput.Click("Mayor's car icon");

@@ -92,12 +92,18 @@ public class LanguageTests : IDisposable {
 	}
 
 	[Fact]
-	public void LocalizeGUITextReplacesItsKeyAtStart() {
-		Start(2, "keys.txt", "Graveyard", "2.txt", "Cimetière");
+	public void LocalizeGUITextReplacesItsKeyAtStartAndTipsAreTranslated() {
+		Start(2, "keys.txt", "Graveyard\nA delivery van has arrived.\nOk", "2.txt", "Cimetière\nLa camionnette est arrivée.\nD'accord");
 		GUIText text = Scenes.Text("Title", "Graveyard");
 		text.gameObject.AddComponent<LocalizeGUIText>();
+		Tutorials tutorials = Scenes.Add<Tutorials>("Tutorials");
+		tutorials.stage = 5;
+		tutorials.tips = new[] { new Tutorials.Tip { name = "van", text = "A delivery van has arrived." } };
+		Tutorials.ShowTip("van");
 		Host.Frame();
 		Assert.Equal("Cimetière", text.text);
+		Assert.Contains("La camionnette est arrivée.", HostInput.Transcript);
+		Assert.Contains("[D'accord]", HostInput.Transcript);
 	}
 
 	// Languages 1 and 2 put the sign after with a no-break space (2 groups digits as fr-FR does); others before.

@@ -76,6 +76,10 @@ public class MainSceneTests {
 		HostInput.Key("1");
 		Host.Frame();
 		Assert.Equal("Walk", tools.CurrentTool.fullName);
+		// Paving, a prize not yet won, is not on the toolbar and its key picks nothing.
+		HostInput.Key("3");
+		Host.Frame();
+		Assert.Equal("Walk", tools.CurrentTool.fullName);
 		HostInput.ClickAt(80, 740);
 		Host.Frames(3);
 		Assert.True(InterfaceStates.CursorOccluded);
@@ -120,13 +124,13 @@ public class MainSceneTests {
 		Open();
 		HostInput.Key("1");
 		Host.Frame();
+		Assert.True(Player.IsPerson());
+		Tools.instance.tools[0].tractorMode = true;
+		HostInput.Key("1");
+		Host.Frame();
 		Assert.True(Player.IsTractor());
 		Assert.NotNull(GameObject.Find("Tractor"));
 		Assert.Null(GameObject.Find("Person"));
-		HostInput.Key("1");
-		Host.Frame();
-		Assert.True(Player.IsPerson());
-		Tools.instance.tools[1].tractorMode = false;
 		HostInput.Key("1");
 		Host.Frame();
 		Assert.True(Player.IsPerson());
@@ -188,17 +192,24 @@ public class MainSceneTests {
 		Host.Wait(1f);
 		Assert.Equal(time, TimeManager.TimeOfDay);
 		Assert.True(PlayerAt(9, 16));
+		// A tip asked for now waits for the first one's Ok.
+		Assert.False(Tutorials.ShowTip("van"));
 		HostInput.Click("Ok");
 		Host.Frames(2);
 		Assert.DoesNotContain(FirstTip, HostInput.Transcript);
-		Assert.False(TimeManager.Paused);
-		Assert.True(Tutorials.ShowTip("van"));
+		Assert.True(TimeManager.Paused);
 		Assert.False(InterfaceStates.AllowedAction(InterfaceAction.TOOLS));
-		Host.Frame();
 		Assert.Contains("A delivery van has arrived.", HostInput.Transcript);
 		HostInput.Click("Ok");
 		Host.Frames(2);
+		Assert.False(TimeManager.Paused);
 		Assert.False(Tutorials.ShowTip("van"));
+		// Walk marks the walk target on screen while the first stage lasts.
+		HostInput.Key("1");
+		Host.Frames(2);
+		Vector2 mark = Assert.Single(ScreenspaceIndicatorManager.indicators);
+		Assert.True(Vector2.Distance(new Vector2(496, 304), mark) < 0.5f);
+		Assert.Contains("[image: Indicator]", HostInput.Transcript);
 		Assert.False(Tutorials.ShowTip("no such tip"));
 		Assert.Equal(InterfaceState.PLAYING, InterfaceStates.Current);
 	}

@@ -7,6 +7,14 @@ namespace UnityEngine {
 		public bool loop { get; set; }
 		public bool isPlaying { get; private set; }
 		public float time { get; set; }
+		public bool playOnAwake { get; set; } = true;
+
+		// As in Unity, the clip plays as the source's object awakes, unless playOnAwake is off.
+		protected internal override void EngineAwake() {
+			if (playOnAwake && clip != null) {
+				Play();
+			}
+		}
 
 		public void Play() {
 			isPlaying = true;

@@ -26,12 +26,17 @@ namespace UnityEngine {
 		protected internal virtual void EngineUpdate() {
 		}
 
+		// Called by the engine when the component awakes, before its Awake.
+		protected internal virtual void EngineAwake() {
+		}
+
 		internal void Wake() {
 			if (destroyed) {
 				return;
 			}
 			if (!awoken) {
 				awoken = true;
+				EngineAwake();
 				Host.Send(this, "Awake");
 			}
 			Behaviour b = this as Behaviour;
