@@ -31,19 +31,21 @@ public class Tutorials : MonoBehaviour {
 	public bool showingTip;
 	string tipText;
 	List<string> shownTips = new List<string>();
-	// Tips asked for while another was showing, in order; Update shows each once the one before it is dismissed.
+	// Tips asked for while another was showing, in order; each shows once the one before it is dismissed.
 	List<string> waitingTips = new List<string>();
 
 	void Awake() {
 		instance = this;
 	}
 
-	void Update() {
+	// After the frame's Updates, so a caller that asks for its tip every frame (Alerts) shows it itself.
+	void LateUpdate() {
 		if (!showingTip && waitingTips.Count > 0) {
-			string next = waitingTips[0];
-			waitingTips.RemoveAt(0);
-			ShowTip(next);
+			ShowTip(waitingTips[0]);
 		}
+	}
+
+	void Update() {
 		if (!ShowTutorials()) {
 			return;
 		}
@@ -107,6 +109,7 @@ public class Tutorials : MonoBehaviour {
 					}
 					return false;
 				}
+				instance.waitingTips.Remove(key);
 				instance.shownTips.Add(key);
 				instance.tipText = tip.text;
 				instance.showingTip = true;
