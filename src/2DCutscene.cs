@@ -131,9 +131,9 @@ public class Cutscene2D : MonoBehaviour
             if (skipping && skippedFade == false)
             {
               skippedFade = true;
-              // Sets startTime so that startTime + fadeTime + displayTime equals now, e.g. total 6
-              // at time 10 gives a startTime of 4.
-              startTime = Time.time - (endTime - startTime);
+              // Sets startTime so that startTime + fadeTime + displayTime equals now, e.g. fadeTime 1
+              // and displayTime 4 at time 10 give a startTime of 5.
+              startTime = Time.time - curEntry.fadeTime - curEntry.displayTime;
               endTime = Time.time + curEntry.fadeTime;
             }
 

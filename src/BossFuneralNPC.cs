@@ -21,8 +21,7 @@ public class BossFuneralNPC:CarNPC
 		if(car) {
 			car.Continue();
 		}
-		// Reads car.funeral without the null check used around it.
-		if(car.funeral != null) {
+		if(car && car.funeral != null) {
 			Destroy(car.funeral.gameObject);
 		}
 		Leave();

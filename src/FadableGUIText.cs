@@ -17,6 +17,9 @@ public class FadableGUIText : MonoBehaviour {
 	
 	public void TurnOn() {
 		alpha = 1.0f;
+		if (guitext) {
+			guitext.font.material.color = new Color(1.0f, 1.0f, 1.0f, alpha);
+		}
 		this.gameObject.active = true;
 	}
 	

@@ -55,6 +55,10 @@ public class Kranky : MonoBehaviour
 
     void Start()
     {
+        // Kranky ignores the player in terms of collisions
+        Physics.IgnoreCollision( (CharacterController) GetComponent( typeof( CharacterController )), 
+                                 Player.moveController.controller );
+        
         if ( !neckBone )
         {
             return;
@@ -64,10 +68,6 @@ public class Kranky : MonoBehaviour
         // so the head is not twisted.
         rotationOffset = Quaternion.FromToRotation( transform.forward, neckBone.forward );
         oldRotation  = neckBone.localRotation ;
-        
-        // Kranky ignores the player in terms of collisions
-        Physics.IgnoreCollision( (CharacterController) GetComponent( typeof( CharacterController )), 
-                                 Player.moveController.controller );
     }
 
     void Update()
@@ -159,7 +159,10 @@ public class Kranky : MonoBehaviour
         }
         // Stored after animation and turning so the next frame's limit is measured from what was
         // shown.
-        oldRotation = neckBone.localRotation ;
+        if ( neckBone )
+        {
+            oldRotation = neckBone.localRotation ;
+        }
     }
     
     // Evaluate a single state

@@ -23,10 +23,11 @@ public class LithodeParticleAttractor : MonoBehaviour
 		
 		Particle[] particles = particleEmitter.particles;
 		
-		// Sized only on first use; later frames shrink it in step with the particle array below.
-		if ( hasPassedPlayer == null )
+		// Sized on first use and grown when particles were emitted since the last frame, the new ones
+		// unflagged; later frames shrink it in step with the particle array below.
+		if ( hasPassedPlayer == null || hasPassedPlayer.Length < particles.Length )
 		{
-			hasPassedPlayer = new bool[ particles.Length ];
+			System.Array.Resize ( ref hasPassedPlayer, particles.Length );
 		}
 		
 		int particlesRemaining = 0;

@@ -33,8 +33,7 @@ public class PeriodicSounds : MonoBehaviour {
 	/// Enters into a loop playing sounds out of audio.
 	/// </summary>
 	protected IEnumerator Start() {
-		// An empty array is not guarded; picking from it would fail.
-		if(sounds == null) {
+		if(sounds == null || sounds.Length == 0) {
 			yield break;
 		}
 		while(true) {

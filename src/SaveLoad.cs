@@ -101,10 +101,11 @@ public class SaveLoad : MonoBehaviour {
 		settings.CloseOutput = true;
 		settings.Indent = true;
 		settings.IndentChars = "\t";		
-		// A failure here logs and returns before the message and screenshot, so no save is shown
-		// as done.
+		// A failure here closes the file, logs and returns before the message and screenshot, so no
+		// save is shown as done.
+		XmlWriter writer = null;
 		try {
-		XmlWriter writer = XmlWriter.Create(Profile.saveDirectoryPrefix+filename, settings);
+		writer = XmlWriter.Create(Profile.saveDirectoryPrefix+filename, settings);
 		
 		writer.WriteStartDocument();
 		writer.WriteStartElement("graveyard");
@@ -136,6 +137,7 @@ public class SaveLoad : MonoBehaviour {
 		writer.Close();	
 		}
 		catch (System.Exception e) {
+			if (writer != null) writer.Close();
 			Debug.LogError("Could not save graveyard: "+e.ToString());
 			return;
 		}
@@ -162,8 +164,9 @@ public class SaveLoad : MonoBehaviour {
 		settings.IgnoreWhitespace = true;
 		settings.CloseInput = true;
 		
+		XmlReader reader = null;
 		try {
-			XmlReader reader = XmlReader.Create(Profile.saveDirectoryPrefix+filename, settings);
+			reader = XmlReader.Create(Profile.saveDirectoryPrefix+filename, settings);
 			
 			while (reader.Read()) {
 				// The end tag of graveyard also has that name, so it is skipped.
@@ -211,6 +214,7 @@ public class SaveLoad : MonoBehaviour {
 			reader.Close();
 		}
 		catch (System.Exception e) {
+			if (reader != null) reader.Close();
 			Debug.LogError("Could not load savefile: "+e.ToString());
 			return;
 		}

@@ -46,6 +46,9 @@ public class SunMoon : MonoBehaviour
             // timeOfDay is in seconds; dividing by 86400 gives fraction of a day since sunrise,
             // e.g. 43200 s with sunrise 21600 gives 0.25.
             normalizedTime = (TimeManager.instance.timeOfDay - sunrise)/24f/60/60;
+            // Before sunrise the time is wrapped to a positive one, as in UpdateForTime.
+            if (normalizedTime < 0)
+                normalizedTime++;
 
             // First half of the cycle uses the sun palette, second half the moon palette, each
             // stretched to 0..1.

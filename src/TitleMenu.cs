@@ -49,7 +49,7 @@ public class TitleMenu : MonoBehaviour {
 	public string difficultyString = "Difficulty";
 	public string repString = "Reputation";
 
-	string textEntered;
+	string textEntered = "";
 	int selectedProfile = 0;
 	string thingToDelete;
 	int selectedGraveyard = 0;
@@ -106,8 +106,8 @@ public class TitleMenu : MonoBehaviour {
 			if(PlayerPrefs.HasKey("Resolution")) {
 				resolution = PlayerPrefs.GetInt("Resolution");
 				// Inside the editor the saved index is only read. The resolution itself is not
-				// changed there.
-				if(!Application.isEditor) {
+				// changed there, nor for a stored -1, which keeps the current screen mode.
+				if(!Application.isEditor && resolution >= 0) {
 					// The stored index is used directly against ValidResolutions, so it must still
 					// lie inside that list.
 					var res = SystemMenu.ValidResolutions[resolution];
@@ -126,6 +126,8 @@ public class TitleMenu : MonoBehaviour {
 		SystemMenu.selectedRes = Mathf.Max(resolution, 0);
 		SystemMenu.ReadQuality();
 		firstStartup = false;
+		// The starting mode goes through the same redirect, so with no profile it is the naming screen.
+		SwitchToMode(mode);
 	}
 
 	protected void Update() {
@@ -694,6 +696,8 @@ public class TitleMenu : MonoBehaviour {
 		GUILayout.FlexibleSpace();
 		GUILayout.BeginHorizontal();
 		if(GUILayout.Button(Localization.Translate(cancelString))) {
+			// The next profile has its own graveyard list, so the old index is dropped.
+			selectedGraveyard = 0;
 			SwitchToMode(MenuMode.ChooseProfile);
 		}
 		GUILayout.FlexibleSpace();

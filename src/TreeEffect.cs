@@ -68,8 +68,13 @@ public class TreeEffect : MonoBehaviour
         if (!InterfaceStates.AllowedAction(InterfaceAction.MENUCLOSE) && cameraRayDistanceEnter < fadeStartDistance)
         {
             Material[] newMaterials = treeTrunk.renderer.materials;
-            newMaterials[0] = fadingLeavesMaterial;
-            treeTrunk.renderer.materials = newMaterials;
+            // Swapped in only when the leaves are not faded yet, so the renderer's copy of the
+            // fading material is made once and reused while the fade lasts.
+            if (newMaterials[0] == normalLeavesMaterial)
+            {
+                newMaterials[0] = fadingLeavesMaterial;
+                treeTrunk.renderer.materials = newMaterials;
+            }
 
             Color alphaColor = Color.white;
             // Alpha runs from maxFade at fadeEndDistance up to 1 at fadeStartDistance, e.g.

@@ -146,6 +146,9 @@ public class CreaturesTests {
 		Host.Wait(2.1f);
 		Assert.Contains("Collect lithodes to buy upgrades.", HostInput.Transcript);
 		Assert.False(stream.emit);
+		// Particles emitted after the first frames are drawn in too.
+		stream.Emit(2);
+		total += 2;
 		for (int i = 0; i < 1000 && stream.particleCount > 0; i++) {
 			Host.Frame();
 			Assert.Equal(total, Player.lithodes + stream.particleCount);

@@ -78,7 +78,8 @@ public class CutsceneTests {
 		Assert.True(cutscene.skipping);
 		Assert.False(narration.isPlaying);
 		Assert.DoesNotContain(FirstLine, HostInput.Transcript);
-		Assert.InRange(cutscene.curFrame.color.a, 0.1f, 0.249f);
+		// The shown frame fades out from full (colour alpha 0.5), not from half.
+		Assert.InRange(cutscene.curFrame.color.a, 0.4f, 0.5f);
 		Host.Wait(1f);
 		Assert.Equal("Main Scene", Application.loadedLevelName);
 	}

@@ -130,6 +130,8 @@ public class EffectsTests {
 		Assert.True(Color.black == light.color);
 		Host.Wait(1.1f);
 		Assert.False(saved.gameObject.active);
+		saved.GetComponent<FadableGUIText>().TurnOn();
+		Assert.Equal(1f, saved.font.material.color.a);
 
 		// A flash holds half alpha for the first half of its time, then fades to nothing.
 		GUITexture plane = ScreenFlash.instance.flashingPlane;
@@ -169,6 +171,10 @@ public class EffectsTests {
 		tree.SendMessage("OnWillRenderObject");
 		Assert.Equal("Fading leaves", trunk.sharedMaterial.name);
 		Assert.Equal(0.1f, trunk.sharedMaterial.color.a, 4);
+		// While the fade lasts the same copy of the fading material is kept.
+		Material faded = trunk.sharedMaterial;
+		tree.SendMessage("OnWillRenderObject");
+		Assert.Same(faded, trunk.sharedMaterial);
 		HostInput.MoveMouse(0, 0);
 		Host.Frame();
 		tree.SendMessage("OnWillRenderObject");
