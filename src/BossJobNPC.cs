@@ -52,9 +52,9 @@ public class BossJobNPC:CarNPC
 		GUILayout.BeginArea(windowRect, "", "JobBox_Special");
 		GUILayout.Label(Localization.Translate(bossJobTitle), "Header");
 		GUILayout.Label(Localization.Translate(bossJob.introductionText), GUILayout.ExpandWidth(true));
-		// For language 2 the structure name argument is omitted, so that translation must not use
+		// In French the structure name argument is omitted, so that translation must not use
 		// {1}.
-		if(Localization.Language == 2) {
+		if(Localization.Language == Languages.French) {
 			GUILayout.Label(string.Format(Localization.Translate(bossJobDescription), bossJob.daysLeft), GUILayout.ExpandWidth(true));
 		}
 		else {

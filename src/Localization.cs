@@ -93,7 +93,7 @@ public class Localization : MonoBehaviour
 		dictionary.Add("", "");
 		
 		//make German adjective dictionary so I can mess with the grammar more easily.
-		if (Language == 0) {
+		if (Language == Languages.German) {
 			germanWords = new Dictionary<string, string[]>();
 			StringReader grammarReader = new StringReader(germanWordTranslations.text);
 			
@@ -112,9 +112,8 @@ public class Localization : MonoBehaviour
 		}
 	}
 	static string NextToken(StringReader reader) {
-		string temp = reader.ReadLine();
         // Turns a literal backslash-n in the files into a real line break.
-        return temp.Replace("\\n", "\n");
+        return reader.ReadLine().Replace("\\n", "\n");
 	}
 	
 	//takes an array of keys and returns an array of strings
@@ -127,11 +126,11 @@ public class Localization : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Languages 1 and 2 put the sign after the amount with a non-breaking space, others put it
-	/// before; e.g. 1500 gives "1 500 $" in 2 and "$1,500" in others.
+	/// Language 1 and French put the sign after the amount with a non-breaking space, others put it
+	/// before; e.g. 1500 gives "1 500 $" in French and "$1,500" in others.
 	/// </summary>
 	public static string AddLocalDollarSign(string representation, int amount) {
-		if (Localization.Language == 2 || Localization.Language == 1) {
+		if (Localization.Language == Languages.French || Localization.Language == 1) {
 			if (IsEvenThousands(amount) || IsEvenMillions(amount)) {
 				return representation + "$";//no nbsp here, breaks at the k or M, which is fine.
 			}
@@ -149,7 +148,7 @@ public class Localization : MonoBehaviour
 		if (x == 0) {
 			return "0";
 		}
-		if (Localization.Language == 2) {
+		if (Localization.Language == Languages.French) {
 			// fr-FR groups thousands with a space, e.g. 1234567 gives "1 234 567".
 			return x.ToString("#,###", new CultureInfo("fr-FR"));
 		}
@@ -160,7 +159,7 @@ public class Localization : MonoBehaviour
 	
 	public static string LocalMillions {
 		get {
-			if (Localization.Language == 2 || Localization.Language == 1) {
+			if (Localization.Language == Languages.French || Localization.Language == 1) {
 				return "\u00A0M";
 			}
 			else {
@@ -170,7 +169,7 @@ public class Localization : MonoBehaviour
 	}
 	public static string LocalThousands {
 		get {
-			if (Localization.Language == 2 || Localization.Language == 1) {
+			if (Localization.Language == Languages.French || Localization.Language == 1) {
 				return "\u00A0k";
 			}
 			else {
@@ -202,7 +201,7 @@ public class Localization : MonoBehaviour
 		int i = Mathf.RoundToInt(x);
 		string temp = LocalInt(i);
 		
-		if (Localization.Language == 2 || Localization.Language == 1) {
+		if (Localization.Language == Languages.French || Localization.Language == 1) {
 			return temp + "\u00A0$";
 		}
 		else {

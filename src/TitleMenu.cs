@@ -71,7 +71,7 @@ public class TitleMenu : MonoBehaviour {
 		invalidChars = System.IO.Path.GetInvalidFileNameChars();
 		/******************** Init Audio ***************************/
 		bool muteAudio = false;
-		bool muteMusic = true;
+		bool music = true;
 		float volume = 1.0f;
 		if(PlayerPrefs.HasKey("Mute"))  {
 			muteAudio = PlayerPrefs.GetInt("Mute") == 1;
@@ -79,16 +79,16 @@ public class TitleMenu : MonoBehaviour {
 			PlayerPrefs.SetInt("Mute", muteAudio ? 1 : 0);
 		}
 		if(PlayerPrefs.HasKey("Music"))  {
-			muteMusic = PlayerPrefs.GetInt("Music") == 1;
+			music = PlayerPrefs.GetInt("Music") == 1;
 		} else {
-			PlayerPrefs.SetInt("Music", muteMusic ? 1 : 0);
+			PlayerPrefs.SetInt("Music", music ? 1 : 0);
 		}
 		if(PlayerPrefs.HasKey("Volume"))  {
 			volume = PlayerPrefs.GetFloat("Volume");
 		} else {
 			PlayerPrefs.SetFloat("Volume", 1f);
 		}
-		SystemMenu.SetAudio(volume, muteAudio, muteMusic);
+		SystemMenu.SetAudio(volume, muteAudio, music);
 
 		bool is_fullscreen = true;
 		if(PlayerPrefs.HasKey("Fullscreen")) {
@@ -111,7 +111,7 @@ public class TitleMenu : MonoBehaviour {
 					// The stored index is used directly against ValidResolutions, so it must still
 					// lie inside that list.
 					var res = SystemMenu.ValidResolutions[resolution];
-					Screen.SetResolution(res.width, SystemMenu.ValidResolutions[resolution].height, is_fullscreen, SystemMenu.ValidResolutions[resolution].refreshRate);
+					Screen.SetResolution(res.width, res.height, is_fullscreen, res.refreshRate);
 				}
 			} else {
 				PlayerPrefs.SetInt("Resolution", resolution);
@@ -120,9 +120,7 @@ public class TitleMenu : MonoBehaviour {
 		list = Leaderboards2.GetListSortedBy("days", maxEntriesOnLeaderboard);
 		// SystemMenu takes its fullscreen state from the actual screen rather than the saved
 		// preference, and it is marked as unchanged.
-		var isFS = Screen.fullScreen;
-		SystemMenu.prevFullscreen = isFS;
-		SystemMenu.fullscreen = isFS;
+		SystemMenu.fullscreen = SystemMenu.prevFullscreen = Screen.fullScreen;
 		SystemMenu.selectedRes = Mathf.Max(resolution, 0);
 		SystemMenu.ReadQuality();
 		firstStartup = false;
@@ -136,14 +134,14 @@ public class TitleMenu : MonoBehaviour {
 
 	void OnGUI() {
 		GUI.skin = graveyardGUI;
-		// This ends up true whenever at least one profile exists. It is passed on as allowCancel,
-		// so Cancel is offered only when there is a profile to go back to.
-		bool noGraveyards = true;
+		// This is passed on as allowCancel, so Cancel is offered only when there is a profile to go
+		// back to.
+		bool profilesExist = true;
 
 		if(Profile.NoneExist()) {
-			noGraveyards = false;
+			profilesExist = false;
 		} else {
-			noGraveyards = true;
+			profilesExist = true;
 		}
 		// The quit button is drawn before the error check, so it stays usable while an error
 		// dialog is open. It is hidden during PleaseWait and Closed.
@@ -167,13 +165,13 @@ public class TitleMenu : MonoBehaviour {
 				ChooseGraveyardGUI();
 				break;
 			case MenuMode.EnterProfileName:
-				EnterName(true, noGraveyards);
+				EnterName(true, profilesExist);
 				break;
 			case MenuMode.EnterGraveyardName:
-				EnterName(false, noGraveyards);
+				EnterName(false, profilesExist);
 				break;
 			case MenuMode.SelectDifficulty:
-				SelectDifficulty(noGraveyards);
+				SelectDifficulty(profilesExist);
 				break;
 			case MenuMode.ConfirmDeleteProfile:
 				ConfirmDelete(true);
@@ -574,7 +572,7 @@ public class TitleMenu : MonoBehaviour {
 		Rect box = GUIUtilityx.CentredRect(size);
 		// Word wrap is switched on for the skin's "Header" style, so long names wrap inside the
 		// narrow dialog.
-		GUIStyle wordwrap = (GUIStyle) "Header";
+		GUIStyle wordwrap = "Header";
 		wordwrap.wordWrap = true;
 		GUILayout.BeginArea(box, graveyardGUI.box);
 		
@@ -678,9 +676,9 @@ public class TitleMenu : MonoBehaviour {
 		// from the bottom.
 		Rect button = new Rect(Screen.width - quitButtonWidth-5, Screen.height-50, quitButtonWidth,45);
 		if(GUI.Button(button, Localization.Translate(quitToDesktopString))) {
-			// Only Localization.Language 2 asks for confirmation before quitting; every other
+			// Only French asks for confirmation before quitting; every other
 			// language quits at once.
-			if(Localization.Language == 2) {
+			if(Localization.Language == Languages.French) {
 				mode = MenuMode.QuitConfirmation;
 			} else {
 				Application.Quit();
