@@ -62,7 +62,7 @@ public class CarController: MonoBehaviour, ICleanup
 			Vector3 fromTarget = target.transform.position - transform.position;
 	                // Advances when the start-of-frame distance was under 0.1 or the car has
 	                // overshot, i.e. the node now lies behind the direction of travel.
-	                if(!(distance >= 0.1f) || Vector3.Dot(fromTarget.normalized, direction) < 0f) {
+	                if(distance < 0.1f || Vector3.Dot(fromTarget.normalized, direction) < 0f) {
 	                        curNode++;
 	                }
 			//get off the sidewalk and join traffic

@@ -29,21 +29,17 @@ public class CarPath:MonoBehaviour
 	public void SwapBlockers(bool on)
 	{
 		if(on) {
-			Square s0;
 			Square[] unpath = Grid.FlattenSquareArray(GridSelection.GetSquaresFromSelection(unpassableArea));
 			foreach(Square square in unpath) {
-				s0 = square;
-				Grid.ReplaceSquare(s0.location, Grid.blockingType);
+				Grid.ReplaceSquare(square.location, Grid.blockingType);
 			}
 		}
 
 		if(!on) {
 			//unswap
-			Square s1;
 			Square[] unpath = Grid.FlattenSquareArray(GridSelection.GetSquaresFromSelection(unpassableArea));
 			foreach(Square square in unpath) {
-				s1 = square;
-				Grid.ReplaceSquare(s1.location, Grid.noItemType);
+				Grid.ReplaceSquare(square.location, Grid.noItemType);
 			}
 		}
 	}

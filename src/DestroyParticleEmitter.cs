@@ -22,9 +22,8 @@ public class DestroyParticleEmitter : MonoBehaviour
     deathTime = Time.time + life;
     for (float i = particleEmitter.maxEmission; i > 0f && Time.time < deathTime; i--)
     {
-      float newVal = i;
-      particleEmitter.minEmission = newVal;
-      particleEmitter.maxEmission = newVal;
+      particleEmitter.minEmission = i;
+      particleEmitter.maxEmission = i;
 
       yield return new WaitForSeconds(dropParticleEvery);
     }

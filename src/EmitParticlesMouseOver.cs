@@ -21,17 +21,15 @@ public class EmitParticlesMouseOver : MonoBehaviour {
 	
 	protected void OnMouseEnter() {
 		if (emitter) {
-			float f = mouseOverEmission;
-			emitter.maxEmission = f;
-			emitter.minEmission = f;
+			emitter.maxEmission = mouseOverEmission;
+			emitter.minEmission = mouseOverEmission;
 		}
 	}
 	
 	protected void OnMouseExit() {
 		if (emitter) {
-			float f = mouseOffEmission;
-			emitter.maxEmission = f;
-			emitter.minEmission = f;
+			emitter.maxEmission = mouseOffEmission;
+			emitter.minEmission = mouseOffEmission;
 		}
 	}
 	

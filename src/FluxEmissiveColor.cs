@@ -18,13 +18,13 @@ public class FluxEmissiveColor : MonoBehaviour
     // half moves it back, so green and blue always add to 1.4.
     if (stage < 0.5f) 
     {
-      float t0 = ((float)stage / 0.5f) * 0.6f;
+      float t0 = (stage / 0.5f) * 0.6f;
       
       rendererWhoseMaterialShallFlux.material.SetColor ("_Emission", new Color (0.3f, (0.6f - t0) + 0.4f, t0 + 0.4f, 1.0f));
     } 
     else if (stage < 1)
     {
-      float t1 = ((float)(stage - 0.5f) / 0.5f) * 0.6f;
+      float t1 = ((stage - 0.5f) / 0.5f) * 0.6f;
       
       rendererWhoseMaterialShallFlux.material.SetColor ("_Emission", new Color (0.3f, t1 + 0.4f, (0.6f - t1) +0.4f, 1.0f));
     }

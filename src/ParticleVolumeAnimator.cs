@@ -42,8 +42,7 @@ public partial class ParticleVolumeAnimator : MonoBehaviour
 		// in case player set the count after inspiration
 		if (particles == null || particles.Length != particleCount)
 		{
-			// Awake is not shown here; it is called again to rebuild when the array no longer
-			// matches particleCount.
+			// Awake is called again to rebuild when the array no longer matches particleCount.
 			Awake();
 		}
 		if (!Application.isPlaying) {

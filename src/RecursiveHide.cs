@@ -10,22 +10,18 @@ public class RecursiveHide:MonoBehaviour
 	[ContextMenu("Hide")]
 	public void Hide()
 	{
-		Renderer renderer;
 		Renderer[] renderers = GetRenderers();
-		foreach(Renderer r in renderers)
+		foreach(Renderer renderer in renderers)
 		{
-			renderer = r;
 			renderer.enabled = false;
 		}
 	}
 	[ContextMenu("Show")]
 	public void Show()
 	{
-		Renderer renderer;
 		Renderer[] renderers = GetRenderers();
-		foreach(Renderer r in renderers)
+		foreach(Renderer renderer in renderers)
 		{
-			renderer = r;
 			renderer.enabled = true;
 		}
 	}

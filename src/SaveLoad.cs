@@ -249,8 +249,7 @@ public class SaveLoad : MonoBehaviour {
 		int x = int.Parse(reader.GetAttribute("xpos"));
 		int y = int.Parse(reader.GetAttribute("ypos"));
 		reader.ReadStartElement("location");
-		IntVector2 temp = new IntVector2(x, y);
-		return temp;
+		return new IntVector2(x, y);
 	}
 	
 	

@@ -30,8 +30,7 @@ public class SplashParade : MonoBehaviour {
 				// Found images are packed to the front, so missing files leave unused slots at the
 				// end rather than gaps.
 				loadedTextures[numSplashes] = tex;
-				Texture tex2 = (Texture)tex;
-				splashGUITex[numSplashes].texture = tex2;
+				splashGUITex[numSplashes].texture = tex;
 				numSplashes++;
 			}
 			else {

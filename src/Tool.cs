@@ -257,8 +257,7 @@ public abstract class Tool : MonoBehaviour, IStockable, INamed, ITooltipped {
     }
 
     public Vector2 TooltipSize() {
-        Vector2 size = new Vector2(250, 200);
-        return size;
+        return new Vector2(250, 200);
     }
 
     public int Order {
