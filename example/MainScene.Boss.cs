@@ -37,7 +37,7 @@ public static partial class MainScene {
 		jobScheduler.bossFuneralNPC = Visitor<BossFuneralNPC>("Baron's widow", DrivewayIcon.Boss, "");
 
 		ProgressRewardManager rewards = Scenes.Add<ProgressRewardManager>("Progress Rewards");
-		Path path = (Path)toolList.Find(t => t.fullName == "Path"), paving = AddTool<Path>("Paving", false, 200);
+		Path path = pathTool, paving = AddTool<Path>("Paving", false, 200);
 		paving.subtools = path.subtools;
 		paving.roadEntries = path.roadEntries;
 		rewards.prizes = new ProgressRewardManager.Prize[] {

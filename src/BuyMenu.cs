@@ -45,8 +45,8 @@ public class BuyMenu : MonoBehaviour {
 		foreach (KeyValuePair<IStockable, StockEntry> pair in Stock.stock) {
 			IStockable item = pair.Key;
 			StockEntry entry = pair.Value;
-			int tool = System.Array.IndexOf(Player.tools.tools, item);
-			if (tool >= 0 && !Player.tools.enabledTools[tool]) {
+			int toolIndex = System.Array.IndexOf(Player.tools.tools, item);
+			if (toolIndex >= 0 && !Player.tools.enabledTools[toolIndex]) {
 				continue;
 			}
 			GUILayout.BeginHorizontal();

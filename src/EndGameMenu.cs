@@ -63,9 +63,9 @@ public class EndGameMenu : MonoBehaviour {
 		if(leaderboards) {
 			// Fixed 900x650 panel centred on screen; on a screen smaller than that the offsets go
 			// negative and the panel is clipped.
-			IntVector2 size2 = new IntVector2(900, 650);
-			Rect rect2 = new Rect((Screen.width - size2.x)/2, (Screen.height - size2.y)/2, size2.x, size2.y);
-			GUILayout.BeginArea(rect2, 	graveyardGUI.box);
+			IntVector2 size = new IntVector2(900, 650);
+			Rect rect = new Rect((Screen.width - size.x)/2, (Screen.height - size.y)/2, size.x, size.y);
+			GUILayout.BeginArea(rect, 	graveyardGUI.box);
 				
 				#region Title
 				GUILayout.BeginHorizontal();

@@ -25,15 +25,15 @@ public class Fireworks : MonoBehaviour {
                 Debug.Log("Wanted to do a fireworks show but my firework is " + firework, firework);
                 return;
             }
-            GameObject fireworks3 = Instantiate(firework, position, Quaternion.identity) as GameObject;
+            GameObject fireworkObject = Instantiate(firework, position, Quaternion.identity) as GameObject;
             // Both arguments are ints, so this is the int overload giving 1 to 9 inclusive.
             float s = Random.Range(1,10);
-            fireworks3.transform.localScale = new Vector3(s,s,1);
-            Fireworks fw = fireworks3.GetComponent("Fireworks") as Fireworks;
+            fireworkObject.transform.localScale = new Vector3(s,s,1);
+            Fireworks fw = fireworkObject.GetComponent("Fireworks") as Fireworks;
             fw.framesToWait = Random.Range(0, 120);
-            GUIAnimation fireworksA = fireworks3.GetComponent("GUIAnimation") as GUIAnimation;
+            GUIAnimation fireworkAnimation = fireworkObject.GetComponent("GUIAnimation") as GUIAnimation;
             // Each animation is stopped here and restarted after its random delay in FixedUpdate.
-            fireworksA.Stop();
+            fireworkAnimation.Stop();
         }
     }
 }

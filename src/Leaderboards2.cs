@@ -111,8 +111,8 @@ public class Leaderboards2 : MonoBehaviour {
 		if (!fileRS.Exists) {
 			// On first run, the file bundled under the game's data folder is copied in as the
 			// starting leaderboard. The copy fails if that file does not exist.
-			FileInfo file2 = new FileInfo(Application.dataPath + fileForLeaderboards + ".xml");
-			file2.CopyTo(CrossPlatform.DataPrefix + fileForLeaderboards + ".xml", true);
+			FileInfo bundledFile = new FileInfo(Application.dataPath + fileForLeaderboards + ".xml");
+			bundledFile.CopyTo(CrossPlatform.DataPrefix + fileForLeaderboards + ".xml", true);
 		}
 		XmlReader reader = XmlReader.Create(CrossPlatform.DataPrefix + fileForLeaderboards + ".xml", settingsR);
 		List<LeaderboardEntry> list = new List<LeaderboardEntry>();

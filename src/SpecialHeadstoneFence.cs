@@ -29,9 +29,9 @@ public class SpecialHeadstoneFence : MonoBehaviour
     /// </summary>
     public void AttachToGrave(object attachedBool)
     {
-        bool d = (bool) attachedBool;
+        bool attach = (bool) attachedBool;
 
-        if (d)
+        if (attach)
             StartCoroutine(RaiseFence());
         else
             HideFence();

@@ -62,10 +62,9 @@ public class TreeEffect : MonoBehaviour
         plane.Raycast(mouseRay, out mouseRayDistanceEnter);
         Vector3 mousePlanePoint = mouseRay.GetPoint(mouseRayDistanceEnter);
 
-        // The variable is reused to hold the smaller horizontal distance from the tree to either
-        // point.
-        cameraRayDistanceEnter = Mathf.Min(Vector3.Distance(cameraPlanePoint, position), Vector3.Distance(mousePlanePoint, position));
-        if (!InterfaceStates.AllowedAction(InterfaceAction.MENUCLOSE) && cameraRayDistanceEnter < fadeStartDistance)
+        // The smaller horizontal distance from the tree to either point.
+        distance = Mathf.Min(Vector3.Distance(cameraPlanePoint, position), Vector3.Distance(mousePlanePoint, position));
+        if (!InterfaceStates.AllowedAction(InterfaceAction.MENUCLOSE) && distance < fadeStartDistance)
         {
             Material[] newMaterials = treeTrunk.renderer.materials;
             // Swapped in only when the leaves are not faded yet, so the renderer's copy of the
@@ -79,7 +78,7 @@ public class TreeEffect : MonoBehaviour
             Color alphaColor = Color.white;
             // Alpha runs from maxFade at fadeEndDistance up to 1 at fadeStartDistance, e.g.
             // maxFade 0.1 halfway between gives 0.55.
-            alphaColor.a = maxFade + (1f - maxFade) * Mathf.InverseLerp(fadeEndDistance, fadeStartDistance, cameraRayDistanceEnter);
+            alphaColor.a = maxFade + (1f - maxFade) * Mathf.InverseLerp(fadeEndDistance, fadeStartDistance, distance);
             // The materials getter returns instances, so this sets colour on the renderer's own
             // copy of the fading material.
             treeTrunk.renderer.materials[0].color = alphaColor;

@@ -21,7 +21,7 @@ public class TitleScreenTests {
 
 	static void Reopen(string folder) {
 		Scenes.Start(folder);
-		// The levels the menu starts are other issues' scenes: here they are only recorded.
+		// The levels the menu starts are not built here: they are only recorded.
 		Host.LevelBuilder = level => false;
 		Host.Wait(4.1f);
 		HostInput.ClickAt(500, 400);

@@ -1,12 +1,12 @@
 // Stand-in for Unity's Random: static helpers over a seedable System.Random, so a seeded run repeats.
 namespace UnityEngine {
 	public static class Random {
-		static int s = System.Environment.TickCount;
-		static System.Random rng = new System.Random(s);
+		static int currentSeed = System.Environment.TickCount;
+		static System.Random rng = new System.Random(currentSeed);
 
 		public static int seed {
-			get { return s; }
-			set { s = value; rng = new System.Random(value); }
+			get { return currentSeed; }
+			set { currentSeed = value; rng = new System.Random(value); }
 		}
 
 		public static float value => (float)rng.NextDouble();
